@@ -1,0 +1,31 @@
+using CabinetModeNamespace;
+using System.Text;
+
+namespace ColorExpertCinemaModel
+{
+    public class CabinetModeModel
+    {
+        private CabinetModeWrapper _cabinetMode = new CabinetModeWrapper();
+        
+        public void ConnectUSB()
+        {            
+
+            bool ret = _cabinetMode.OpenCabinetConnection();
+        }
+
+        /// <summary>
+        /// The path is encoded as ASCII, so non-ASCII characters become '?'. No terminating zero
+        /// byte is appended; the buffer is pinned only for the duration of the call.
+        /// </summary>
+        public unsafe void DemoMode(int mode, bool isPixel25, string filePath)
+        {
+            byte[] buffer = Encoding.ASCII.GetBytes(filePath);
+            fixed (byte* p = buffer)
+            {
+                sbyte* sp = (sbyte*)p;
+
+               _cabinetMode.DemoMode(mode, isPixel25, sp);    
+            }
+        }
+    }
+}
