@@ -14,12 +14,12 @@ namespace ColorExpertCinemaModel
         }
 
         /// <summary>
-        /// The path is encoded as ASCII, so non-ASCII characters become '?'. No terminating zero
+        /// The path is encoded as ASCII, so non-ASCII characters become '?'. A terminating zero
         /// byte is appended; the buffer is pinned only for the duration of the call.
         /// </summary>
         public unsafe void DemoMode(int mode, bool isPixel25, string filePath)
         {
-            byte[] buffer = Encoding.ASCII.GetBytes(filePath);
+            byte[] buffer = Encoding.ASCII.GetBytes(filePath + "\0");
             fixed (byte* p = buffer)
             {
                 sbyte* sp = (sbyte*)p;
