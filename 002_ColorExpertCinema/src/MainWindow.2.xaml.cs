@@ -1,5 +1,3 @@
-using ColorBar;
-using ColorExpertCinema.UserControls;
 using ColorExpertCinemaModel;
 using Microsoft.Win32;
 using System;
@@ -14,7 +12,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media;
 using Xceed.Wpf.Toolkit;
-using Xceed.Wpf.Toolkit.Primitives;
 using static System.Windows.Controls.ComboBox;
 
 namespace ColorExpertCinema

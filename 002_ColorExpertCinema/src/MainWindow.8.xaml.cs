@@ -1,7 +1,5 @@
 using ColorExpertCinema.Models;
 using ColorExpertCinemaModel;
-using ConfirmationPopup;
-using ErrorPopup;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
@@ -19,7 +17,6 @@ using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Media;
 using System.Windows.Threading;
-using WarningPopup;
 using Xceed.Wpf.Toolkit;
 
 namespace ColorExpertCinema
