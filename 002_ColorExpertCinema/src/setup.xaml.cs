@@ -175,6 +175,9 @@ namespace ColorExpertCinema
       // Otherwise the main window opens straight on the saved tab.
       if (!tab.HasValue || !monitor.IsI2CConnected || _force) {
         monitor.DeviceStatusChange += OnI2CConnectionChanged;
+        // The first pitch and resolution are chosen, so Next always hands a valid index on.
+        cmbPixelPitch.SelectedIndex = 0;
+        cmbResolution.SelectedIndex = 0;
         toggleRightLeftButtons(false);
         setUSBConectionText(monitor.IsI2CConnected);
       } else {

@@ -119,15 +119,22 @@ namespace Xceed.Wpf.Toolkit
     /// <summary>
     /// Picks one of the named colours from a drop-down list.
     /// </summary>
-    public class ColorPicker : ComboBox
+    public class ColorPicker : ContentControl
     {
         private Color? selectedColor;
 
         public ColorPicker()
         {
+            ComboBox colors = new ComboBox();
             foreach (PropertyInfo color in typeof(Colors).GetProperties(BindingFlags.Public | BindingFlags.Static))
-                Items.Add(new ComboBoxItem { Content = color.Name, Tag = color.GetValue(null) });
-            SelectionChanged += (sender, e) => SelectedColor = (Color?)(SelectedItem as ComboBoxItem)?.Tag;
+                colors.Items.Add(new ComboBoxItem { Content = color.Name, Tag = color.GetValue(null) });
+            colors.SelectionChanged += (sender, e) =>
+            {
+                // The list's own selection is not the picker's concern outside it.
+                e.Handled = true;
+                SelectedColor = (Color?)(colors.SelectedItem as ComboBoxItem)?.Tag;
+            };
+            Content = colors;
         }
 
         public event RoutedPropertyChangedEventHandler<Color?> SelectedColorChanged;
