@@ -128,17 +128,17 @@ namespace ColorExpertCinema
             txtBlueReferenceLV.Focus();
             btnManualInputComplete.Click += btnManualInputComplete_Click_Reference;
 
-            ColorCorrectionModel ccm = new ColorCorrectionModel();
             Module refModule = new Module();
             // Same mapping as for targets: caption "1" becomes moduleId 0, and the gain reads
             // below use that index.
             refModule.moduleId = Convert.ToInt32(refModBtn.Content) - 1;
             colorimeter.ReferenceCabinet = iudCabinet.Value.Value;
-            // The third argument picks the colour channel: 0 for red, 1 for green, 2 for blue,
-            // matching gainR, gainG and gainB.
-            refModule.gainR = ccm.ReadModuleGain(colorimeter.ReferenceCabinet, refModule.moduleId, 0);
-            refModule.gainG = ccm.ReadModuleGain(colorimeter.ReferenceCabinet, refModule.moduleId, 1);
-            refModule.gainB = ccm.ReadModuleGain(colorimeter.ReferenceCabinet, refModule.moduleId, 2);
+            // The wall answers all three gains packed in one reading, which LoadModuleColor
+            // decodes.
+            Module refGains = LoadModuleColor(colorimeter.ReferenceCabinet, refModule.moduleId);
+            refModule.gainR = refGains.gainR;
+            refModule.gainG = refGains.gainG;
+            refModule.gainB = refGains.gainB;
             colorimeter.ReferenceModule = refModule;
         }
 
@@ -271,7 +271,7 @@ namespace ColorExpertCinema
         private void btnModuleId_Unchecked_Adjusting(object sender, RoutedEventArgs e)
         {
             ToggleButton btn = (ToggleButton)sender;
-            colorimeter.RemoveModule(iudCabinet.Value.Value, Convert.ToInt32(btn.Content));
+            colorimeter.RemoveModule(iudCabinet.Value.Value, Convert.ToInt32(btn.Content) - 1);
             // Manual input stays available only while at least one target remains in
             // colorimeter.Adjust.
             btnManualInput.IsEnabled = colorimeter.Adjust.Count > 0 ? true : false;

@@ -649,7 +649,7 @@ namespace ColorExpertCinema
                 // the same iteration.
                 btn.Unchecked -= new RoutedEventHandler(btnModuleId_Unchecked_Adjusting);
 
-                int moduleId = Convert.ToInt32(btn.Content);
+                int moduleId = Convert.ToInt32(btn.Content) - 1;
 
                 btn.IsChecked = false;
                 if (modulesOfCabintUpDown.Exists(m => m.moduleId == moduleId))
@@ -662,7 +662,7 @@ namespace ColorExpertCinema
 
             // The reference module cannot be toggled on the reference cabinet itself. On any other
             // cabinet it can be.
-            ToggleButton btnReferenceModule = this.FindName("btnModuleId" + colorimeter.ReferenceModule.moduleId) as ToggleButton;
+            ToggleButton btnReferenceModule = this.FindName("btnModuleId" + (colorimeter.ReferenceModule.moduleId + 1)) as ToggleButton;
             btnReferenceModule.IsEnabled = (currentIud.Value.Value != colorimeter.ReferenceCabinet);
 
 
@@ -765,11 +765,12 @@ namespace ColorExpertCinema
         private void NumberValidationTextBox(object sender, TextCompositionEventArgs e)
         {
 
-            Xceed.Wpf.Toolkit.IntegerUpDown iud = (Xceed.Wpf.Toolkit.IntegerUpDown)sender;
+            Xceed.Wpf.Toolkit.IntegerUpDown iud = sender as Xceed.Wpf.Toolkit.IntegerUpDown;
 
-            // A "-" is accepted only into an empty box. A full box is cleared first so that a new
-            // negative value can be typed.
-            if (e.Text == "-")
+            // A "-" is accepted only into an empty up-down. A full box is cleared first so that a
+            // new negative value can be typed. The plain text boxes of the colorimeter take digits
+            // only.
+            if (e.Text == "-" && iud != null)
             {
                 //if text already has max length, delete text
                 if (iud.Text.Length == iud.MaxLength)
@@ -794,7 +795,8 @@ namespace ColorExpertCinema
 
             // The current value is clamped to Minimum..Maximum. The character being typed is not
             // yet part of Value at this point.
-            NumericLimitValidation(iud);
+            if (iud != null)
+                NumericLimitValidation(iud);
 
 
         }

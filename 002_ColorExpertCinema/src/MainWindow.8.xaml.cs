@@ -69,7 +69,8 @@ namespace ColorExpertCinema
           }
         }
       }, total);
-      cabinetsConfigurationData = new List<Cabinet>();
+      // The cached gains of the imported cabinets are marked unread, so the module view reads the
+      // imported values back from the wall.
       foreach (Cabinet cabinet in cabinetsConfigurationData)
       {
         Cabinet cab = cabinetsOriginalData.Find(delegate (Cabinet _cab)
@@ -77,14 +78,15 @@ namespace ColorExpertCinema
           return _cab.cabinetId == cabinet.cabinetId;
         });
 
-        if (cabinet != null)
+        if (cab != null)
         {
-          foreach (var mod in cabinet.module)
+          foreach (var mod in cab.module)
           {
             mod.gainB = -1; mod.gainR = -1; mod.gainG = -1;
           }
         }
       }
+      cabinetsConfigurationData = new List<Cabinet>();
     }
 
     void ApplyModuleColorCorrection(bool isButton)
@@ -891,8 +893,9 @@ namespace ColorExpertCinema
       }
 
       int? spinVal = iud.Value;
-      PixelPitchItems pixelPitch = (PixelPitchItems)cmbPixelPitch.SelectedIndex;
-      ResolutionItems resolution = (ResolutionItems)cmbResolution.SelectedIndex;
+      // Each combo holds two items, at indexes 0 and 1, whose values in Enums.cs are 0 and 2.
+      PixelPitchItems pixelPitch = (PixelPitchItems)(cmbPixelPitch.SelectedIndex * 2);
+      ResolutionItems resolution = (ResolutionItems)(cmbResolution.SelectedIndex * 2);
 
       if ((pixelPitch == PixelPitchItems.PixelPitch2_5) && (resolution == ResolutionItems.Resolution_2K))
       {

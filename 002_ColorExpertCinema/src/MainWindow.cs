@@ -282,13 +282,14 @@ namespace ColorExpertCinema
         }
 
         /// <summary>
-        /// Maps the combo boxes to module counts 24, 48 or 88. With pixel pitch index 0, resolution
-        /// index 2 falls back to index 1 and gives 48. No selection (-1) gives 0.
+        /// Maps the combo boxes to module counts 24, 48 or 88. Each combo's two indexes 0 and 1 stand
+        /// for the values 0 and 2 of Enums.cs. With pixel pitch 2.5 (0), resolution 4K (2) falls back
+        /// to 1 and gives 48. No selection (-1) gives 0.
         /// </summary>
         private int getResolution()
         {
-            int resolutionSelection = cmbResolution.SelectedIndex;
-            int ppSelection = cmbPixelPitch.SelectedIndex;
+            int resolutionSelection = cmbResolution.SelectedIndex * 2;
+            int ppSelection = cmbPixelPitch.SelectedIndex * 2;
             if (ppSelection == 0 && resolutionSelection == 2)
             {
                 resolutionSelection--;
