@@ -34,8 +34,8 @@ namespace ColorExpertCinema
 
             string range = options.txtRange.Text;
             int[] startEndRange = range != string.Empty ? options.GetRange(range) : new int[] { 0, projectCode };
+            int cabinetCount = startEndRange[1] - startEndRange[0] + 1;
             List<Cabinet> cabinets = new List<Cabinet>();
-            bool cancelled = false;
             ProgressBar.StartTask(Owner, delegate (object sender, DoWorkEventArgs args)
             {
                 BackgroundWorker worker = sender as BackgroundWorker;
@@ -46,15 +46,13 @@ namespace ColorExpertCinema
                 for (int cabinetId = startEndRange[0]; cabinetId <= startEndRange[1]; cabinetId++)
                 {
                     if (worker.CancellationPending)
-                    {
-                        cancelled = true;
                         return;
-                    }
                     cabinets.Add(ReadCabinet(colorCorrection, edgeCorrection, cabinetId));
                     worker.ReportProgress(cabinets.Count);
                 }
-            }, startEndRange[1] - startEndRange[0] + 1);
-            if (cancelled)
+            }, cabinetCount);
+            // A cancelled or failed read leaves cabinets out, and nothing is written then.
+            if (cabinets.Count < cabinetCount)
                 return;
 
             options.ExportToXML(cabinets, fileSave.FileName, range, options.chkProjectCode.IsChecked, projectCode,
