@@ -2,7 +2,7 @@
  * Stand-in for the native colour-correction port library (CabinetCorrectionPort) that drives the
  * LED wall over the USB-I2C link. The wall is a device and is not rebuilt here: this keeps a
  * simulated wall in memory, so what is written is what is read back, per cabinet and module, and
- * the display switches are kept as state. Only the functions that the program reaches are here.
+ * the display switches, the previews, the flash and the registers are kept as state.
  */
 #include <stdbool.h>
 #include <string.h>
@@ -14,13 +14,19 @@
 #define GAIN_OFFSET 100
 /* An untouched module holds the gain that a colour reset writes. */
 #define DEFAULT_GAIN 127
+/* Register addresses are 16 bits wide. */
+#define REGISTERS 0x10000
 
 typedef struct {
     int gain[3];
+    /* The gains kept in the wall's flash. */
+    int flash[3];
 } Module;
 
 typedef struct {
     Module module[MODULES];
+    /* The gains shown by a preview, which does not store them. */
+    int preview[3];
     bool hasSerial;
     char serial[SERIAL_LENGTH];
     int projectCode;
@@ -34,11 +40,15 @@ static struct {
     bool showPixelCorrection;
     bool showCabinetID;
     bool showChanges;
+    bool showColorCorrection;
+    int registers[REGISTERS];
 } wall;
 
 /* A port lives in the 260-byte block that its caller hands to the constructor. */
 typedef struct {
     bool connected;
+    bool addressMapped;
+    bool slaveAddressSet;
     char serial[SERIAL_LENGTH];
 } Port;
 
@@ -59,12 +69,24 @@ static void setGains(Module *module, int r, int g, int b)
     module->gain[2] = b;
 }
 
+/* The flash keeps every module's gains; reading it brings them back. */
+static int copyFlash(bool toFlash)
+{
+    for (int c = 0; c < CABINETS; c++)
+        for (int m = 0; m < MODULES; m++) {
+            Module *module = &wall.cabinet[c].module[m];
+            memcpy(toFlash ? module->flash : module->gain, toFlash ? module->gain : module->flash, sizeof(int[3]));
+        }
+    return 1;
+}
+
 Port *CabinetCorrectionWrapper_new(void *memory)
 {
     if (!wall.initialized) {
         for (int c = 0; c < CABINETS; c++)
             for (int m = 0; m < MODULES; m++)
                 setGains(&wall.cabinet[c].module[m], DEFAULT_GAIN, DEFAULT_GAIN, DEFAULT_GAIN);
+        copyFlash(true);
         wall.initialized = true;
     }
     Port *port = memory;
@@ -75,6 +97,33 @@ Port *CabinetCorrectionWrapper_new(void *memory)
 void CabinetCorrectionWrapper_ConnectUSB(Port *port)
 {
     port->connected = true;
+}
+
+bool CabinetCorrectionWrapper_isCabinetConnectionOpen(Port *port)
+{
+    return port->connected;
+}
+
+void CabinetCorrectionWrapper_RegistryAddressMap(Port *port)
+{
+    port->addressMapped = true;
+}
+
+void CabinetCorrectionWrapper_CabinetSlaveAddressSet(Port *port)
+{
+    port->slaveAddressSet = true;
+}
+
+/* A register write reaches the wall only once the port's addresses are set up. */
+void CabinetCorrectionWrapper_SendCabinetData(Port *port, int addr, int data)
+{
+    if (port->addressMapped && port->slaveAddressSet && addr >= 0 && addr < REGISTERS)
+        wall.registers[addr] = data;
+}
+
+void CabinetCorrectionWrapper_DisplayColorCorrection(Port *port, bool isEnabled)
+{
+    wall.showColorCorrection = isEnabled;
 }
 
 void CabinetCorrectionWrapper_DisplayColorCorrectionModule(Port *port, bool isEnabled)
@@ -112,6 +161,26 @@ int CabinetCorrectionWrapper_CabinetCorrection(Port *port, int cabinet, int r, i
     for (int m = 0; m < MODULES; m++)
         setGains(&wall.cabinet[cabinet].module[m], r, g, b);
     return 1;
+}
+
+int CabinetCorrectionWrapper_CabinetCorrectionPreview(Port *port, int cabinet, int r, int g, int b)
+{
+    if (!validCabinet(cabinet))
+        return 0;
+    wall.cabinet[cabinet].preview[0] = r;
+    wall.cabinet[cabinet].preview[1] = g;
+    wall.cabinet[cabinet].preview[2] = b;
+    return 1;
+}
+
+int CabinetCorrectionWrapper_WriteCabinetFlashData(Port *port)
+{
+    return copyFlash(true);
+}
+
+int CabinetCorrectionWrapper_ReadCabinetFlashdata(Port *port)
+{
+    return copyFlash(false);
 }
 
 /* The wall answers all three channels at once, whichever colour is asked for. */

@@ -108,16 +108,19 @@ internal static unsafe class Module1
         }
     }
 
-    /// <summary>ImportWriteModuleCorrection.</summary>
+    /// <summary>ImportWriteModuleCorrection: stores the absolute edges given.</summary>
     public static void aft(EdgeCorrectionPort* port, int cab, int mod, int top, int bottom, int left, int right)
-        => afu(port, cab, mod, top, bottom, left, right);
+        => WriteModuleEdges(cab, mod, false, top, bottom, left, right);
 
-    /// <summary>WriteModuleCorrection.</summary>
+    /// <summary>WriteModuleCorrection: adds each offset to its side, so 0 leaves a side as it is.</summary>
     public static void afu(EdgeCorrectionPort* port, int cab, int mod, int top, int bottom, int left, int right)
+        => WriteModuleEdges(cab, mod, true, top, bottom, left, right);
+
+    private static void WriteModuleEdges(int cab, int mod, bool offsets, int top, int bottom, int left, int right)
     {
         int[] sides = { top, bottom, left, right };
         for (int side = 0; side < 4 && ValidModule(cab, mod); side++)
-            moduleEdges[cab, mod, side] = sides[side];
+            moduleEdges[cab, mod, side] = (offsets ? moduleEdges[cab, mod, side] : 0) + sides[side];
     }
 
     /// <summary>WriteCabinetCorrection.</summary>

@@ -36,7 +36,6 @@ namespace Xceed.Wpf.Toolkit
     {
         private readonly TextBox textBox = new TextBox { VerticalContentAlignment = VerticalAlignment.Center };
         private int? value;
-        private bool updatingText;
 
         public IntegerUpDown()
         {
@@ -74,8 +73,9 @@ namespace Xceed.Wpf.Toolkit
                 if (newValue < Minimum) newValue = Minimum;
                 int? oldValue = this.value;
                 this.value = newValue;
-                // Typed text is left as it is unless it had to be held to the limits.
-                if (!updatingText || newValue != value)
+                // Typed text is left as it is while it shows the value, so any other value is shown.
+                int shown;
+                if (int.TryParse(textBox.Text, out shown) ? shown != newValue : newValue.HasValue || textBox.Text.Length > 0)
                     textBox.Text = newValue.HasValue ? newValue.ToString() : string.Empty;
                 if (oldValue != newValue)
                     ValueChanged?.Invoke(this, new RoutedPropertyChangedEventArgs<object>(oldValue, newValue));
@@ -100,12 +100,10 @@ namespace Xceed.Wpf.Toolkit
         private void textBox_TextChanged(object sender, TextChangedEventArgs e)
         {
             int typed;
-            updatingText = true;
             if (string.IsNullOrEmpty(textBox.Text))
                 Value = null;
             else if (int.TryParse(textBox.Text, out typed))
                 Value = typed;
-            updatingText = false;
         }
     }
 

@@ -80,10 +80,15 @@ namespace ColorExpertCinema.Tests
         }
 
         [Fact]
-        public void ModuleEdgesAreWrittenAndReadBack()
+        public void ModuleEdgeOffsetsAreAddedAndImportedEdgesStored()
         {
             var model = new EdgeCorrectionModel();
-            model.WriteModuleCorrection(41, 7, 11, 22, 33, 44);
+            model.WriteModuleCorrection(41, 7, 50, 0, -100, 0);
+
+            Assert.Equal(new[] { 16434, 16384, 16284, 16384 },
+                new[] { model.ReadModuleEdge(41, 7, 0), model.ReadModuleEdge(41, 7, 1), model.ReadModuleEdge(41, 7, 2), model.ReadModuleEdge(41, 7, 3) });
+
+            model.ImportWriteModuleCorrection(41, 7, 11, 22, 33, 44);
 
             Assert.Equal(new[] { 11, 22, 33, 44 },
                 new[] { model.ReadModuleEdge(41, 7, 0), model.ReadModuleEdge(41, 7, 1), model.ReadModuleEdge(41, 7, 2), model.ReadModuleEdge(41, 7, 3) });
