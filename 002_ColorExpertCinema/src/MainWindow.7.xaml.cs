@@ -185,7 +185,7 @@ namespace ColorExpertCinema
 
             if (pixelPitch == "2.5" && resolution == "2K")
             {
-                iudCabinet.Maximum = canvasModuleMinPoint;
+                iudCabinet.Maximum = ProjectCode2K;
                 iudCabinetId.Maximum = ProjectCode2K;
             }
             if (pixelPitch == "2.5" && resolution == Resolution4K)
@@ -195,7 +195,7 @@ namespace ColorExpertCinema
             }
             if (pixelPitch == ResolutionPixelPitch && resolution == Resolution4K)
             {
-                iudCabinet.Maximum = 175;
+                iudCabinet.Maximum = ProjectCode4KXL;
                 iudCabinetId.Maximum = ProjectCode4KXL;
             }
 

@@ -412,6 +412,20 @@ namespace ColorExpertCinema
         case 2:
           colorimeter.CalculateGain();
           ProgressBar.StartTask(this, sendColorimeterCalibration, colorimeter.CountTargetModules());
+          // The work has ended here, so the cached gains of the calibrated modules are marked
+          // unread and the module view reads them back from the wall.
+          foreach (var target in colorimeter.Adjust)
+          {
+            Cabinet cab = cabinetsOriginalData.Find(_cab => _cab.cabinetId == target.Key);
+            foreach (Module module in target.Value)
+            {
+              Module mod = cab?.module.Find(_mod => _mod.moduleId == module.moduleId);
+              if (mod != null)
+              {
+                mod.gainB = -1; mod.gainR = -1; mod.gainG = -1;
+              }
+            }
+          }
           break;
       }
 

@@ -42,10 +42,11 @@ namespace ColorExpertCinema
         // Unsubscribes before closing, so later device events do not reach a closed window.
         monitor.DeviceStatusChange -= OnI2CConnectionChanged;
         MainWindow main = new MainWindow();        
+        // The position goes first, since the pitch and resolution rebuild the wall from it.
+        main.Position = btnPositionLeft.IsChecked.Value ? "Left" : "Right";
         // Passes the selected indexes, not the item texts: 0 and 1 follow the XAML item order.
         main.PixelPitch = cmbPixelPitch.SelectedIndex;
         main.Resolution = cmbResolution.SelectedIndex;
-        main.Position = btnPositionLeft.IsChecked.Value ? "Left" : "Right";
         // Cleared so this programmatic close does not raise the exit prompt.
         _askClosing = false;
 

@@ -248,7 +248,8 @@ namespace ColorExpertCinema
             }
             catch
             {
-                PopupMessage(ErrorFileInvalid);
+                // Shown directly, since this dialog has closed before the import runs.
+                MessagePopup.Show(MainWindow.Instance, ErrorFileInvalid);
                 return new List<Cabinet>();
             }
                 
