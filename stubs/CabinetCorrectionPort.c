@@ -26,7 +26,7 @@ typedef struct {
 typedef struct {
     Module module[MODULES];
     /* The gains shown by a preview, which does not store them. */
-    int preview[3];
+    Module preview;
     bool hasSerial;
     char serial[SERIAL_LENGTH];
     int projectCode;
@@ -167,9 +167,7 @@ int CabinetCorrectionWrapper_CabinetCorrectionPreview(Port *port, int cabinet, i
 {
     if (!validCabinet(cabinet))
         return 0;
-    wall.cabinet[cabinet].preview[0] = r;
-    wall.cabinet[cabinet].preview[1] = g;
-    wall.cabinet[cabinet].preview[2] = b;
+    setGains(&wall.cabinet[cabinet].preview, r, g, b);
     return 1;
 }
 
