@@ -165,9 +165,13 @@ namespace ColorExpertCinemaModel
             string[] months = { "JAN", "FEB", "MAR", "APR", "MAY", "JUN", "JUL", "AUG", "SEP", "OCT", "NOV", "DEC" };
 
             int year = Int32.Parse(ProjectCode.Substring(0, 2));
-            // An unknown month abbreviation gives 0, since IndexOf returns -1; the match is
-            // case-sensitive.
+            // An unknown month abbreviation gives 0, since IndexOf returns -1, and is rejected;
+            // the match is case-sensitive.
             int month = Array.IndexOf(months, ProjectCode.Substring(2, 3)) + 1;
+            if (month == 0)
+            {
+                return false;
+            }
             int count = Int32.Parse(ProjectCode.Substring(7, 3));
 
             return ColorCorrectionObject.WriteCabinetPC(cabinet, module, year, (int)month, (int)count);

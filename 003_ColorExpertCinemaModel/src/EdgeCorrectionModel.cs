@@ -79,11 +79,11 @@ namespace ColorExpertCinemaModel
             }
         }
         /// <summary>
-        /// Any exception during initialization is swallowed, so later calls may run on an
-        /// uninitialized wrapper.
+        /// Any exception during initialization is caught and false is returned, so a caller can
+        /// tell that later calls would run on an uninitialized wrapper.
         /// </summary>
         [HandleProcessCorruptedStateExceptions]
-        public void Init()
+        public bool Init()
         {
             try
             {
@@ -91,7 +91,9 @@ namespace ColorExpertCinemaModel
             }
             catch
             {
+                return false;
             }
+            return true;
         }
 
         /// <summary>

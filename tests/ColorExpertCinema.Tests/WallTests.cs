@@ -61,6 +61,9 @@ namespace ColorExpertCinema.Tests
             Assert.Equal("24MAR-S007", model.ReadCabinetPC(30));
             Assert.False(model.WriteCabinetPC(31, 0, "24MAR-S0071"));
             Assert.Equal("", model.ReadCabinetPC(31));
+            // An unknown month leaves the code that the cabinet holds.
+            Assert.False(model.WriteCabinetPC(30, 0, "24mar-S008"));
+            Assert.Equal("24MAR-S007", model.ReadCabinetPC(30));
         }
 
         [Fact]
