@@ -35,7 +35,9 @@ namespace ColorExpertCinema
 
         protected override void OnStartup(StartupEventArgs e)
         {
-            checkAppInstances();
+            // A second instance only brings the first to the front and shuts down.
+            if (!checkAppInstances())
+                return;
 
             AppDomain.CurrentDomain.UnhandledException += CurrentDomain_UnhandledException;
 
@@ -48,9 +50,9 @@ namespace ColorExpertCinema
         }
 
         /// <summary>
-        /// Prevent duplicate execution.
+        /// Prevent duplicate execution. Returns false when another instance already runs.
         /// </summary>  
-        private static void checkAppInstances()
+        private static bool checkAppInstances()
         {
             bool createdNew = false;
             try
@@ -71,6 +73,7 @@ namespace ColorExpertCinema
             {
                 throw;
             }
+            return createdNew;
         }
 
         private void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
@@ -80,8 +83,12 @@ namespace ColorExpertCinema
             // Appends, so several fatal errors on the same day go into one file.
             File.AppendAllText(filePath, e.ExceptionObject.ToString() + "\n");
             MessageBox.Show("A fatal error has occurred. The application will now close.");
-            Application.Current.ShutdownMode = ShutdownMode.OnExplicitShutdown;
-            Application.Current.Shutdown();
+            // The exception may come from any thread; the application object is the UI thread's.
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                Application.Current.ShutdownMode = ShutdownMode.OnExplicitShutdown;
+                Application.Current.Shutdown();
+            });
         }
     }
 }

@@ -441,8 +441,8 @@ namespace ColorExpertCinema
         [HandleProcessCorruptedStateExceptions]
         private void ConnectUSB(string Wrapper)
         {
-            // Any connection failure is swallowed and the method just returns, so callers get no
-            // signal that the device did not connect. An unknown wrapper name does nothing.
+            // Callers get no signal that the device did not connect; the user is told of a failed
+            // Edge connection. An unknown wrapper name does nothing.
             switch (Wrapper)
             {
                 case "Color":
@@ -461,10 +461,12 @@ namespace ColorExpertCinema
                     {
                         // The field is replaced on every call, so the latest Edge connection wins.
                         _edgeCorrectionBypass = new EdgeCorrectionModel();
-                        _edgeCorrectionBypass.Init();
+                        if (!_edgeCorrectionBypass.Init())
+                            MessagePopup.Show(this, EdgeConnectionFailed);
                     }
                     catch
                     {
+                        MessagePopup.Show(this, EdgeConnectionFailed);
                         return;
                     }
                     break;

@@ -643,7 +643,7 @@ namespace ColorExpertCinema
                     // indices change by one. They are only allowed from a corner module (row 3,
                     // column 5) whose selected border is "B".
                     bool goingDownModule14 = hoveredCabTop == lastCabinetDims[5] + 1 && hoveredCabBottom == lastCabinetDims[6] + 1 && lastModuleTop == 3 && lastModuleLeft == 5 && lastModuleBorderTag == "B";
-                    bool goingUpModule1InFirstPiece = hoveredCabTop == firstCabinetDims[5] - 1 && hoveredCabBottom == firstCabinetDims[6] + 1 && firstModuleTop == 0 && lastModuleLeft == 5 && firstModuleBorderTag == "B";
+                    bool goingUpModule1InFirstPiece = hoveredCabTop == firstCabinetDims[5] - 1 && hoveredCabBottom == firstCabinetDims[6] + 1 && firstModuleTop == 0 && firstModuleLeft == 5 && firstModuleBorderTag == "B";
 
                     // These if / else-if blocks are separate from the first-module block below.
                     // When a click matches both the last-module and the first-module cases, the
@@ -661,9 +661,9 @@ namespace ColorExpertCinema
                     }
                     else if (lastModuleInSecondPiece)
                     {
-                        if (hoveredModuleTop == lastModuleTop && hoveredModuleLeft == 0 && tag == lastModuleBorderTag)
+                        if (hoveredModuleTop == lastModuleTop && hoveredModuleLeft == 0 && tag == OppositeDirection(lastModuleBorderTag))
                             circuitId = 101;
-                        else if (hoveredModuleTop == lastModuleTop + 1 && hoveredModuleLeft == 0 && tag == lastModuleBorderTag)
+                        else if (hoveredModuleTop == lastModuleTop + 1 && hoveredModuleLeft == 0 && tag == OppositeDirection(lastModuleBorderTag))
                             circuitId = 101.1;
                     }
 
@@ -680,9 +680,9 @@ namespace ColorExpertCinema
                     }
                     else if (lastModuleInFirstPiece)
                     {
-                        if (hoveredModuleTop == firstModuleTop && hoveredModuleLeft == 0 && firstModuleLeft == 5 && tag == firstModuleBorderTag)
+                        if (hoveredModuleTop == firstModuleTop && hoveredModuleLeft == 0 && firstModuleLeft == 5 && tag == OppositeDirection(firstModuleBorderTag))
                             circuitId = 103;
-                        else if (hoveredModuleTop == firstModuleTop - 1 && hoveredModuleLeft == 0 && firstModuleLeft == 5 && tag == firstModuleBorderTag)
+                        else if (hoveredModuleTop == firstModuleTop - 1 && hoveredModuleLeft == 0 && firstModuleLeft == 5 && tag == OppositeDirection(firstModuleBorderTag))
                             circuitId = 103.1;
                     }
                     else if (goingDown)
@@ -911,10 +911,7 @@ namespace ColorExpertCinema
                         else if (hoveredModuleTop == firstModuleTop - 1 && hoveredModuleLeft == firstModuleLeft - 1 && tag == OppositeDirection(firstModuleBorderTag))
                             circuitId = 126.3;
                     }
-
-                    // This is a separate if rather than an else-if. It is evaluated even when
-                    // sameModule matched, so 127 / 127.1 can overwrite the 126 codes.
-                    if (lastModuleInFirstPiece)
+                    else if (lastModuleInFirstPiece)
                     {
                         if (hoveredModuleTop == 3 && hoveredModuleLeft == firstModuleLeft && firstModuleTop == 0)
                             circuitId = 127;

@@ -255,7 +255,7 @@ namespace ColorExpertCinema
                                     {
                                         tempParent = firstModuleParent;
                                         t = tempParent.Tag as List<int>;
-                                        targetModule = FindName("C" + t[0] + "C" + 3 + "R" + firstModCol) as Grid;
+                                        targetModule = FindName("C" + fmp[1] + "C" + 3 + "R" + firstModCol) as Grid;
                                         targetBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
                                         edgeCorrectionValue = 6.1;
                                     }
@@ -293,22 +293,18 @@ namespace ColorExpertCinema
                                                 t = tempParent.Tag as List<int>;
                                                 if (index == 3 && firstIndex == 1)
                                                 {
-                                                    // When this case matches, targetBorder belongs to
-                                                    // the skipped module while targetModule names the
-                                                    // hovered one. The final apply step then uses the
-                                                    // skipped border.
                                                     targetModule = FindName("C" + fmp[0] + "C" + 0 + "R" + lastModCol) as Grid;
-                                                    targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
-                                                    previousBorder = targetBorder;
+                                                    previousBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
                                                     targetModule = FindName("C" + t[0] + "C" + index + "R" + lastModCol) as Grid;
+                                                    targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
                                                     edgeCorrectionValue = 2.11;
                                                 }
                                                 else if (index == 2 && firstIndex == 0)
                                                 {
                                                     targetModule = FindName("C" + t[0] + "C" + 3 + "R" + lastModCol) as Grid;
-                                                    targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
-                                                    previousBorder = targetBorder;
+                                                    previousBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
                                                     targetModule = FindName("C" + t[0] + "C" + index + "R" + lastModCol) as Grid;
+                                                    targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
                                                     edgeCorrectionValue = 2.12;
                                                 }
                                             }
@@ -330,17 +326,17 @@ namespace ColorExpertCinema
                                     if (index == 3 && firstIndex == 1)
                                     {
                                         targetModule = FindName("C" + fmp[0] + "C" + 0 + "R" + lastModCol) as Grid;
-                                        targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
-                                        previousBorder = targetBorder;
+                                        previousBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
                                         targetModule = FindName("C" + t[0] + "C" + index + "R" + lastModCol) as Grid;
+                                        targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
                                         edgeCorrectionValue = 2.2;
                                     }
                                     else if (index == 2 && firstIndex == 0)
                                     {
                                         targetModule = FindName("C" + t[0] + "C" + 3 + "R" + lastModCol) as Grid;
-                                        targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
-                                        previousBorder = targetBorder;
+                                        previousBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
                                         targetModule = FindName("C" + t[0] + "C" + index + "R" + lastModCol) as Grid;
+                                        targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
                                         edgeCorrectionValue = 2.3;
                                     }
                                 }
@@ -355,9 +351,9 @@ namespace ColorExpertCinema
                                     // firstIndex - 2 must be 0 or more, or FindName returns null
                                     // and the clamp below is skipped.
                                     targetModule = FindName("C" + t[0] + "C" + (firstIndex - 1) + "R" + lastModCol) as Grid;
-                                    targetBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
-                                    previousBorder = targetBorder;
+                                    previousBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
                                     targetModule = FindName("C" + t[0] + "C" + (firstIndex - 2) + "R" + lastModCol) as Grid;
+                                    targetBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
                                     edgeCorrectionValue = 2.4;
                                 }
                             }
@@ -1117,10 +1113,7 @@ namespace ColorExpertCinema
                             {
                                 int zero = (targetModule.Tag as List<int>)[0];
                                 int one = (targetModule.Tag as List<int>)[1];
-                                // && binds tighter than |, so this groups differently from the
-                                // horizontal version. The "one < firstModCol - 1" test counts only
-                                // when startedBySelecting is also set.
-                                if (tempParent.Name == firstModuleParent.Name && one < firstModCol - 1 && startedBySelecting | (t[0] == fmp[2] && one < 5) && startedBySelecting | t[6] < fmp[6] - 1)
+                                if ((tempParent.Name == firstModuleParent.Name && one < firstModCol - 1 && startedBySelecting) | (t[0] == fmp[2] && one < 5 && startedBySelecting) | t[6] < fmp[6] - 1)
                                 {
                                     edgeCorrectionValue += 0.0002;
                                     // disable the functioning increment
@@ -1407,9 +1400,9 @@ namespace ColorExpertCinema
                                     if (modCol == lastModCol + 2)
                                     {
                                         targetModule = FindName("C" + t[0] + "C" + lastIndex + "R" + (lastModCol + 1)) as Grid;
-                                        targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
-                                        previousBorder = targetBorder;
+                                        previousBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
                                         targetModule = FindName("C" + t[0] + "C" + lastIndex + "R" + (lastModCol + 2)) as Grid;
+                                        targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
                                         edgeCorrectionValue = 22.2;
                                     }
                                 }
@@ -1423,17 +1416,17 @@ namespace ColorExpertCinema
                                     if (modCol == 0 && lastModCol == 4)
                                     {
                                         targetModule = FindName("C" + lmp[0] + "C" + lastIndex + "R" + (lastModCol + 1)) as Grid;
-                                        targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
-                                        previousBorder = targetBorder;
+                                        previousBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
                                         targetModule = FindName("C" + t[0] + "C" + lastIndex + "R" + modCol) as Grid;
+                                        targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
                                         edgeCorrectionValue = 22.3;
                                     }
                                     else if (modCol == 1 && lastModCol == 5)
                                     {
                                         targetModule = FindName("C" + t[0] + "C" + lastIndex + "R" + 0) as Grid;
-                                        targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
-                                        previousBorder = targetBorder;
+                                        previousBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
                                         targetModule = FindName("C" + t[0] + "C" + lastIndex + "R" + modCol) as Grid;
+                                        targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
                                         edgeCorrectionValue = 22.4;
                                     }
                                 }
@@ -1460,9 +1453,7 @@ namespace ColorExpertCinema
                             {
                                 int zero = (targetModule.Tag as List<int>)[0];
                                 int one = (targetModule.Tag as List<int>)[1];
-                                // Here the column is compared through zero, which holds Tag[0]
-                                // (the index), while the matching clamps use one.
-                                if (tempParent.Name == lastModuleParent.Name && zero > lastModCol + 1 && startedBySelecting | (t[0] == lmp[4] && zero > 0) && startedBySelecting | t[6] > lmp[6] + 1)
+                                if ((tempParent.Name == lastModuleParent.Name && one > lastModCol + 1 && startedBySelecting) | (t[0] == lmp[4] && one > 0 && startedBySelecting) | t[6] > lmp[6] + 1)
                                 {
                                     edgeCorrectionValue += 0.0002;
                                     // disable the functioning increment

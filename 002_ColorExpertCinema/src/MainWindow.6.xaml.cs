@@ -599,12 +599,10 @@ namespace ColorExpertCinema
                 {
 
                     string textValue = zoomValue.Text.TrimEnd('%');
-                    if (!string.IsNullOrWhiteSpace(textValue))
+                    int value;
+                    // Text that is not a whole number, or is too large for one, is left as typed.
+                    if (int.TryParse(textValue, out value))
                     {
-
-                        // Convert.ToInt16 throws on non-numeric text or values beyond the Int16
-                        // range.
-                        int value = Convert.ToInt16(textValue);
 
                         // Values under 100 are left in the text without moving the slider, so
                         // partial typing such as "1" toward "150" is allowed. Values above 500 are
@@ -724,25 +722,22 @@ namespace ColorExpertCinema
                 ColorExpertCinemaModel.ColorCorrectionModel _cm = new ColorExpertCinemaModel.ColorCorrectionModel();
 
                 int zeroValue = 100;
-                int zeroDefultValue = 100100100;
 
                 int buffer = _cm.ReadModuleGain(c.cabinetId, m.moduleId, 0);
 
-                // Any reading below 100100100 is raised to it, so each channel's gain is at least
-                // 0 after the offset of 100 is removed. A zero or failed reading therefore gives
-                // gains of 0,0,0 rather than negative values.
-                buffer = buffer < zeroDefultValue ? zeroDefultValue : buffer;
-
                 // The gain comes back packed as three decimal groups, RRRGGGBBB, each offset by
                 // 100. For example, 105098100 splits into r=105, g=98, b=100, which are stored as
-                // gains 5, -2 and 0.
+                // gains 5, 0 and 0 (green's -2 is held to 0 below).
                 int r = (int)Math.Floor((double)(buffer / 1000000));
                 int g = (int)Math.Floor((double)((buffer - (r * 1000000)) / 1000));
                 int b = (int)Math.Floor((double)(buffer - (r * 1000000) - (g * 1000)));
 
-                m.gainR = r - zeroValue;
-                m.gainG = g - zeroValue;
-                m.gainB = b - zeroValue;
+                // Each channel below 100 is raised to it, so each channel's gain is at least 0
+                // after the offset of 100 is removed and the other channels keep their values. A
+                // zero or failed reading therefore gives gains of 0,0,0 rather than negative values.
+                m.gainR = Math.Max(r, zeroValue) - zeroValue;
+                m.gainG = Math.Max(g, zeroValue) - zeroValue;
+                m.gainB = Math.Max(b, zeroValue) - zeroValue;
             }
 
             return m;
@@ -751,7 +746,7 @@ namespace ColorExpertCinema
         private void NumberValidationKeyPress(object sender, KeyEventArgs e)
         {
             TextBox tb = (TextBox)sender;
-            if (Char.IsDigit((char)e.Key) || e.Key == Key.Back)
+            if ((e.Key >= Key.D0 && e.Key <= Key.D9) || (e.Key >= Key.NumPad0 && e.Key <= Key.NumPad9) || e.Key == Key.Back)
             {
                 // A full box is cleared on the next digit, so the typed digit starts a new value.
                 if (tb.Text.Length == tb.MaxLength)
@@ -779,6 +774,8 @@ namespace ColorExpertCinema
                 // if just '-' char, still valid
                 if (iud.Text.Length == 0)
                     e.Handled = false;
+                else
+                    e.Handled = true;
             }
             else
             {

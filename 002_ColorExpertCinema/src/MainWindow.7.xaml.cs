@@ -702,17 +702,21 @@ namespace ColorExpertCinema
             progress.RunWorkerCompleted += (object sender, RunWorkerCompletedEventArgs args) =>
             {
                 popup.Close();
+                if (args.Result is Exception)
+                    MessagePopup.Show(this, ((Exception)args.Result).Message);
             };
             progress.DoWork += (object seneder, DoWorkEventArgs args) =>
             {
-                // Any exception from DemoMode is swallowed, so the popup still closes and the UI
-                // continues even when the mode was not applied.
+                // Any exception from DemoMode is caught, so the popup still closes; the error is
+                // shown once it has, and the UI then continues.
                 try
                 {
                     _cabinetMode.DemoMode(mode, isPixel25, GetBinPath(isPixel25));
                 }
-                catch
-                { }
+                catch (Exception ex)
+                {
+                    args.Result = ex;
+                }
             };
 
             progress.RunWorkerAsync();
@@ -762,7 +766,8 @@ namespace ColorExpertCinema
                         worker.ReportProgress(progress++);
                         if (worker.CancellationPending)
                         {
-                            ToggleApplyButton(isButton);
+                            // The buttons belong to the UI thread, not this worker.
+                            Dispatcher.Invoke(() => ToggleApplyButton(isButton));
                             return;
                         }
                     }

@@ -124,7 +124,7 @@ namespace ColorExpertCinema
               _colorCorrection.ApplyCabinetSettings(targetCabinetId, gainR, gainG, gainB);
               BackgroundWorker worker = (x as BackgroundWorker);
               worker.ReportProgress(progress++);
-              if (worker.CancellationPending == true) { ToggleApplyButton(isButton); }
+              if (worker.CancellationPending == true) { Dispatcher.Invoke(() => ToggleApplyButton(isButton)); }
             }, 1);
           }
           else
@@ -155,7 +155,7 @@ namespace ColorExpertCinema
                   // visible before the worker returns.
                   if (worker.CancellationPending == true)
                   {
-                    ToggleApplyButton(isButton);
+                    Dispatcher.Invoke(() => ToggleApplyButton(isButton));
                     _colorCorrection.DisplayChangesCC(false);
                     _colorCorrection.DisplayChangesCC(true);
                     return;
@@ -178,7 +178,7 @@ namespace ColorExpertCinema
                   worker.ReportProgress(progress++);
                   if (worker.CancellationPending == true)
                   {
-                    ToggleApplyButton(isButton);
+                    Dispatcher.Invoke(() => ToggleApplyButton(isButton));
                     _colorCorrection.DisplayChangesCC(false);
                     _colorCorrection.DisplayChangesCC(true);
                     return;
@@ -350,7 +350,6 @@ namespace ColorExpertCinema
       {
         isDragging = true;
         int _addingFactor = 100;
-        int _divisorFactor = 100100100;
 
         int R_DEC_Val = 0;
         int G_DEC_Val = 0;
@@ -359,12 +358,11 @@ namespace ColorExpertCinema
         int Temp = 0;
 
         Temp = _colorCorrection.ReadModuleGain(targetCabinetId, targetModuleId, 0);
-        // Readings below 100100100 are raised to it, so each channel decodes to at least 100 and
-        // the slider gain to at least 0.
-        Temp = (Temp < _divisorFactor) ? _divisorFactor : Temp;
 
         // The gain is packed in decimal as RRRGGGBBB. For example, 150127080 gives R=150, G=127
-        // and B=80. After subtracting _addingFactor, the sliders get 50, 27 and -20.
+        // and B=80. After subtracting _addingFactor, the sliders get 50, 27 and -20, which each
+        // slider's Minimum raises to 0 without touching the other channels; a zero or failed
+        // reading gives 0 on all three.
         R_DEC_Val = (int)(Math.Floor((double)(Temp / 1000000)));
         // The middle three decimal digits hold the green channel.
         G_DEC_Val = (int)(Math.Floor((double)((Temp - ((int)Math.Floor((double)(Temp / 1000000))) * 1000000) / 1000)));

@@ -27,6 +27,7 @@ namespace ColorExpertCinema
         private const int NoData = -1;
         private const string Resolution4K = "4K";
         private const string ResolutionPixelPitch = "3.3";
+        private const string EdgeConnectionFailed = "Edge correction could not be initialized.";
 
         private static System.Windows.Window instance;
         private const int canvasDragErrorMargin = 0;
@@ -163,14 +164,21 @@ namespace ColorExpertCinema
                 this.chkShowPixelRGB.IsEnabled = true;
                 this.chkShowModuleRGB.IsEnabled = true;
                 this.chkShowEdgeCorrection.IsEnabled = true;
-                // The checkboxes show the settings read before the worker started, not whether
-                // each hardware call succeeded.
-                this.chkShowPixelRGB.IsChecked = isPixelRGBEnabled;
-                this.chkShowModuleRGB.IsChecked = isModuleRGBEnabled;
-                this.chkShowEdgeCorrection.IsChecked = isEdgeCorrectionEnabled;
+                // The checkboxes show the settings read before the worker started once the
+                // hardware calls have gone through; after a failure they stay as they were and the
+                // error is shown.
+                Exception error = args.Result as Exception;
+                if (error == null)
+                {
+                    this.chkShowPixelRGB.IsChecked = isPixelRGBEnabled;
+                    this.chkShowModuleRGB.IsChecked = isModuleRGBEnabled;
+                    this.chkShowEdgeCorrection.IsChecked = isEdgeCorrectionEnabled;
+                }
                 this.cabinetInitilized = true;
                 popup.Close();
                 this.blockerOverlay(false);
+                if (error != null)
+                    MessagePopup.Show(this, error.Message);
             };
             CabinetInit.DoWork += delegate (object seneder, DoWorkEventArgs args)
             {
@@ -191,7 +199,8 @@ namespace ColorExpertCinema
                     if (isPixelRGBEnabled)
                         colorCorrectionModel.DisplayPixelRGB(isPixelRGBEnabled);
                 }
-                catch(Exception) {
+                catch(Exception ex) {
+                    args.Result = ex;
                 }
               
                 

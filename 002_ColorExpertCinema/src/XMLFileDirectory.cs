@@ -93,10 +93,10 @@ namespace ColorExpertCinema
                 module.moduleId = moduleId;
                 // Decoded as LoadModuleColor does: RRRGGGBBB, each channel offset by 100, and no
                 // channel below 0.
-                int gain = Math.Max(colorCorrection.ReadModuleGain(cabinetId, moduleId, 0), 100100100);
-                module.gainR = gain / 1000000 - 100;
-                module.gainG = gain / 1000 % 1000 - 100;
-                module.gainB = gain % 1000 - 100;
+                int gain = colorCorrection.ReadModuleGain(cabinetId, moduleId, 0);
+                module.gainR = Math.Max(gain / 1000000, 100) - 100;
+                module.gainG = Math.Max(gain / 1000 % 1000, 100) - 100;
+                module.gainB = Math.Max(gain % 1000, 100) - 100;
                 module.edgeTop = edgeCorrection.ReadModuleEdge(cabinetId, moduleId, 0);
                 module.edgeBottom = edgeCorrection.ReadModuleEdge(cabinetId, moduleId, 1);
                 module.edgeLeft = edgeCorrection.ReadModuleEdge(cabinetId, moduleId, 2);

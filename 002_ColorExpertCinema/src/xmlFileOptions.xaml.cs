@@ -347,8 +347,9 @@ namespace ColorExpertCinema
                     }
                 }
 
-                // Add cabinet to Cabinet list
-                cabinetList.Add(cabinet);
+                // Add cabinet to Cabinet list, unless its id is outside the range
+                if (cabinet.cabinetId >= startEndRange[0] && cabinet.cabinetId <= startEndRange[1])
+                    cabinetList.Add(cabinet);
             }
             return cabinetList;
         }
@@ -502,7 +503,7 @@ namespace ColorExpertCinema
         }
         /// <summary>
         /// With totalCabinets 287, a single value passes for 0 to 287 inclusive. A pair needs start
-        /// &lt;= end, start &gt;= 0 and end &lt; 287, so "0-286" passes and "0-287" fails.
+        /// &lt;= end, start &gt;= 0 and end &lt;= 287, so "0-287" passes and "0-288" fails.
         /// </summary>
         private bool IsValidRange(string range, int totalCabinets)
         {
@@ -535,7 +536,7 @@ namespace ColorExpertCinema
 
             if (Int32.Parse(rangeArr[0]) > Int32.Parse(rangeArr[1]))
                 return false;
-            else if ((Int32.Parse(rangeArr[0]) >= 0) && (Int32.Parse(rangeArr[1]) < totalCabinets))
+            else if ((Int32.Parse(rangeArr[0]) >= 0) && (Int32.Parse(rangeArr[1]) <= totalCabinets))
                 return true;
             else
                 return false;

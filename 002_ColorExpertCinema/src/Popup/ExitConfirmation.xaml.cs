@@ -8,7 +8,8 @@ namespace ColorExpertCinema.Popup
     {
         private EType Type;
         public enum EResult { Exit, Cancel, OnAndExit }
-        private EResult result;
+        // A dialog closed from its title bar, without a button, counts as Cancel.
+        private EResult result = EResult.Cancel;
         public EResult Result
         {
             get { return result; }
