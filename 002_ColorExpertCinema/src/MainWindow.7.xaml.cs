@@ -288,6 +288,12 @@ namespace ColorExpertCinema
 
         private void ToggleApplyButton(bool isEnabled)
         {
+            // Progress work calls this from its worker; the buttons belong to the UI thread.
+            if (!Dispatcher.CheckAccess())
+            {
+                Dispatcher.Invoke(() => ToggleApplyButton(isEnabled));
+                return;
+            }
             if (btnColorCorrectionApply != null) btnColorCorrectionApply.IsEnabled = isEnabled;
             if (btnApplyColorCorrection != null) btnApplyColorCorrection.IsEnabled = isEnabled;
             if (btnEdgeCorrectionSingleApply != null) btnEdgeCorrectionSingleApply.IsEnabled = isEnabled;
@@ -702,8 +708,9 @@ namespace ColorExpertCinema
             progress.RunWorkerCompleted += (object sender, RunWorkerCompletedEventArgs args) =>
             {
                 popup.Close();
-                if (args.Result is Exception)
-                    MessagePopup.Show(this, ((Exception)args.Result).Message);
+                Exception error = args.Result as Exception;
+                if (error != null)
+                    MessagePopup.Show(this, error.Message);
             };
             progress.DoWork += (object seneder, DoWorkEventArgs args) =>
             {
@@ -766,8 +773,7 @@ namespace ColorExpertCinema
                         worker.ReportProgress(progress++);
                         if (worker.CancellationPending)
                         {
-                            // The buttons belong to the UI thread, not this worker.
-                            Dispatcher.Invoke(() => ToggleApplyButton(isButton));
+                            ToggleApplyButton(isButton);
                             return;
                         }
                     }

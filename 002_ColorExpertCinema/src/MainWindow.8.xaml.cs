@@ -124,7 +124,7 @@ namespace ColorExpertCinema
               _colorCorrection.ApplyCabinetSettings(targetCabinetId, gainR, gainG, gainB);
               BackgroundWorker worker = (x as BackgroundWorker);
               worker.ReportProgress(progress++);
-              if (worker.CancellationPending == true) { Dispatcher.Invoke(() => ToggleApplyButton(isButton)); }
+              if (worker.CancellationPending == true) { ToggleApplyButton(isButton); }
             }, 1);
           }
           else
@@ -155,7 +155,7 @@ namespace ColorExpertCinema
                   // visible before the worker returns.
                   if (worker.CancellationPending == true)
                   {
-                    Dispatcher.Invoke(() => ToggleApplyButton(isButton));
+                    ToggleApplyButton(isButton);
                     _colorCorrection.DisplayChangesCC(false);
                     _colorCorrection.DisplayChangesCC(true);
                     return;
@@ -178,7 +178,7 @@ namespace ColorExpertCinema
                   worker.ReportProgress(progress++);
                   if (worker.CancellationPending == true)
                   {
-                    Dispatcher.Invoke(() => ToggleApplyButton(isButton));
+                    ToggleApplyButton(isButton);
                     _colorCorrection.DisplayChangesCC(false);
                     _colorCorrection.DisplayChangesCC(true);
                     return;
