@@ -33,7 +33,7 @@ namespace ColorExpertCinema
       {
         foreach (var cab in cabinetsConfigurationData)
         {
-          if (cab.serialNumber != (String)"")
+          if (cab.serialNumber != "")
           {
             _colorCorrection.WriteCabinetSN(cab.cabinetId, cab.serialNumber, 0);
           }
@@ -750,7 +750,7 @@ namespace ColorExpertCinema
           if (itemData[i] != null)
           {
             itemData[i] = GetModeDataFromString(itemData[i]);
-            btnPictureMode.Content = ("MODE " + (i + 1) + ": " + (String)itemData[i]);
+            btnPictureMode.Content = ("MODE " + (i + 1) + ": " + itemData[i]);
             btnPictureMode.Visibility = System.Windows.Visibility.Visible;
           }
         }

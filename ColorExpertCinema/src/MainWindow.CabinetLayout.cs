@@ -19,7 +19,7 @@ namespace ColorExpertCinema
 
             if (tabControl!.SelectedItem != null)
             {
-                switch ((int)tabControl.SelectedIndex)
+                switch (tabControl.SelectedIndex)
                 {
                     case 0: //EXAMPLE TAB
                         tabGrid = exampleGrid!;
@@ -417,18 +417,18 @@ namespace ColorExpertCinema
 
             Grid hoveredModule = (Grid)hoveredBorder.Parent;
             Grid hoveredGrid = (Grid)hoveredModule.Parent;
-            int hoveredModColumn = (int)(hoveredModule.Tag as List<int>)[0];
-            int hoveredModRow = (int)(hoveredModule.Tag as List<int>)[1];
-            int hoveredModID = (int)(hoveredModule.Tag as List<int>)[2];
+            int hoveredModColumn = (hoveredModule.Tag as List<int>)[0];
+            int hoveredModRow = (hoveredModule.Tag as List<int>)[1];
+            int hoveredModID = (hoveredModule.Tag as List<int>)[2];
             List<int> hoveredGridTags = hoveredGrid.Tag as List<int>;
             int hoveredGridMaxColumns = hoveredGridTags[5];
             int hoveredGridMaxRows = hoveredGridTags[6];
 
             Grid dragModule = (Grid)dragBorder.Parent;
             Grid dragGrid = (Grid)dragModule.Parent;
-            int dragModColumn = (int)(dragModule.Tag as List<int>)[0];
-            int dragModRow = (int)(dragModule.Tag as List<int>)[1];
-            int dragModID = (int)(dragModule.Tag as List<int>)[2];
+            int dragModColumn = (dragModule.Tag as List<int>)[0];
+            int dragModRow = (dragModule.Tag as List<int>)[1];
+            int dragModID = (dragModule.Tag as List<int>)[2];
             List<int> dragGridTags = dragGrid.Tag as List<int>;
             int dragGridMaxColumns = dragGridTags[5];
             int dragGridMaxRows = dragGridTags[6];
@@ -436,21 +436,21 @@ namespace ColorExpertCinema
             Grid firstModule = getFirstModule();
             Grid firstGrid = (Grid)firstModule.Parent;
             Border firstSideBorder = getSideBorderOnModule(dragDirection, firstModule);
-            int firstModColumn = (int)(firstModule.Tag as List<int>)[0];
-            int firstModRow = (int)(firstModule.Tag as List<int>)[1];
-            int firstModID = (int)(firstModule.Tag as List<int>)[2];
+            int firstModColumn = (firstModule.Tag as List<int>)[0];
+            int firstModRow = (firstModule.Tag as List<int>)[1];
+            int firstModID = (firstModule.Tag as List<int>)[2];
             List<int> firstGridTags = firstGrid.Tag as List<int>;
 
             Grid lastModule = getLastModule();
             Grid lastGrid = (Grid)lastModule.Parent;
             Border lastSideBorder = getSideBorderOnModule(dragDirection, lastModule);
-            int lastModColumn = (int)(lastModule.Tag as List<int>)[0];
-            int lastModRow = (int)(lastModule.Tag as List<int>)[1];
-            int lastModID = (int)(lastModule.Tag as List<int>)[2];
+            int lastModColumn = (lastModule.Tag as List<int>)[0];
+            int lastModRow = (lastModule.Tag as List<int>)[1];
+            int lastModID = (lastModule.Tag as List<int>)[2];
             List<int> lastGridTags = lastGrid.Tag as List<int>;
 
-            int hoveredModX = (int)(hoveredModule.Tag as List<int>)[0];
-            int hoveredModY = (int)(hoveredModule.Tag as List<int>)[1];
+            int hoveredModX = (hoveredModule.Tag as List<int>)[0];
+            int hoveredModY = (hoveredModule.Tag as List<int>)[1];
 
             Grid currentGrid;
             Grid currentModule;
@@ -459,8 +459,8 @@ namespace ColorExpertCinema
             bool endpoints = hoverDirection == OppositeDirection(dragDirection);
 
             currentGrid = (Grid)firstModule.Parent;
-            int currentGridMaxColumns = (int)(currentGrid.Tag as List<int>)[5];
-            int currentGridMaxRows = (int)(currentGrid.Tag as List<int>)[6];
+            int currentGridMaxColumns = (currentGrid.Tag as List<int>)[5];
+            int currentGridMaxRows = (currentGrid.Tag as List<int>)[6];
 
             int cabinetColumn = firstModColumn;
             int cabinetRow = firstModRow;
@@ -486,10 +486,10 @@ namespace ColorExpertCinema
                             {
                                 currentModule = getLastModule();
                                 currentGrid = (Grid)currentModule.Parent;
-                                cabinetColumn = (int)(currentModule.Tag as List<int>)[0];
-                                cabinetRow = (int)(currentModule.Tag as List<int>)[1];
-                                currentGridMaxColumns = (int)(currentGrid.Tag as List<int>)[5];
-                                currentGridMaxRows = (int)(currentGrid.Tag as List<int>)[6];
+                                cabinetColumn = (currentModule.Tag as List<int>)[0];
+                                cabinetRow = (currentModule.Tag as List<int>)[1];
+                                currentGridMaxColumns = (currentGrid.Tag as List<int>)[5];
+                                currentGridMaxRows = (currentGrid.Tag as List<int>)[6];
                                 if ((hoveredGridMaxColumns == currentGridMaxColumns) && ((hoveredModColumn == cabinetColumn) || (hoveredModColumn == cabinetColumn + 1))) correctionCase = 1;
                             }
                         }
@@ -498,10 +498,10 @@ namespace ColorExpertCinema
                         {
                             currentModule = getLastModule();
                             currentGrid = (Grid)currentModule.Parent;
-                            cabinetColumn = (int)(currentModule.Tag as List<int>)[0];
-                            cabinetRow = (int)(currentModule.Tag as List<int>)[1];
-                            currentGridMaxColumns = (int)(currentGrid.Tag as List<int>)[5];
-                            currentGridMaxRows = (int)(currentGrid.Tag as List<int>)[6];
+                            cabinetColumn = (currentModule.Tag as List<int>)[0];
+                            cabinetRow = (currentModule.Tag as List<int>)[1];
+                            currentGridMaxColumns = (currentGrid.Tag as List<int>)[5];
+                            currentGridMaxRows = (currentGrid.Tag as List<int>)[6];
                             if ((hoveredGridMaxColumns == currentGridMaxColumns) && ((hoveredModColumn == cabinetColumn) || (hoveredModColumn == cabinetColumn + 1))) correctionCase = 3;
                             if ((hoveredGridMaxColumns == currentGridMaxColumns + 1) && hoveredModColumn == 0 && cabinetColumn == 3) correctionCase = 4;
                         }
@@ -521,10 +521,10 @@ namespace ColorExpertCinema
                         {
                             currentModule = getLastModule();
                             currentGrid = (Grid)currentModule.Parent;
-                            cabinetColumn = (int)(currentModule.Tag as List<int>)[0];
-                            cabinetRow = (int)(currentModule.Tag as List<int>)[1];
-                            currentGridMaxColumns = (int)(currentGrid.Tag as List<int>)[5];
-                            currentGridMaxRows = (int)(currentGrid.Tag as List<int>)[6];
+                            cabinetColumn = (currentModule.Tag as List<int>)[0];
+                            cabinetRow = (currentModule.Tag as List<int>)[1];
+                            currentGridMaxColumns = (currentGrid.Tag as List<int>)[5];
+                            currentGridMaxRows = (currentGrid.Tag as List<int>)[6];
                             if (hoveredGridMaxRows == currentGridMaxRows && ((hoveredModRow == cabinetRow) || (hoveredModRow == cabinetRow + 1))) correctionCase = 6;
                         }
                     }
@@ -533,10 +533,10 @@ namespace ColorExpertCinema
                     {
                         currentModule = getLastModule();
                         currentGrid = (Grid)currentModule.Parent;
-                        cabinetColumn = (int)(currentModule.Tag as List<int>)[0];
-                        cabinetRow = (int)(currentModule.Tag as List<int>)[1];
-                        currentGridMaxColumns = (int)(currentGrid.Tag as List<int>)[5];
-                        currentGridMaxRows = (int)(currentGrid.Tag as List<int>)[6];
+                        cabinetColumn = (currentModule.Tag as List<int>)[0];
+                        cabinetRow = (currentModule.Tag as List<int>)[1];
+                        currentGridMaxColumns = (currentGrid.Tag as List<int>)[5];
+                        currentGridMaxRows = (currentGrid.Tag as List<int>)[6];
                         if (hoveredGridMaxRows == currentGridMaxRows && ((hoveredModRow == cabinetRow) || (hoveredModRow == cabinetRow + 1))) correctionCase = 8;
                         if (hoveredGridMaxRows == currentGridMaxRows + 1 && hoveredModRow == 0 && cabinetRow == 5) correctionCase = 9;
                     }

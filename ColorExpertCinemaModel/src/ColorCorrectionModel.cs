@@ -174,7 +174,7 @@ namespace ColorExpertCinemaModel
             }
             int count = Int32.Parse(ProjectCode.Substring(7, 3));
 
-            return ColorCorrectionObject.WriteCabinetPC(cabinet, module, year, (int)month, (int)count);
+            return ColorCorrectionObject.WriteCabinetPC(cabinet, module, year, month, count);
         }
     }
 }

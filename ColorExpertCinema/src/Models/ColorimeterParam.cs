@@ -122,15 +122,15 @@ namespace ColorExpertCinema.Models
                 {
                     // A reference level of zero divides by zero in double math; the cast to int
                     // then gives an undefined value before the clamp.
-                    module.gainR = (int)((double)module.LVRed / (double)ReferenceModule.LVRed * (double)ReferenceModule.gainR + 0.5);
+                    module.gainR = (int)(module.LVRed / (double)ReferenceModule.LVRed * ReferenceModule.gainR + 0.5);
                     module.gainR = module.gainR < 0 ? 0 : module.gainR;
                     module.gainR = module.gainR >= 127 ? 127 : module.gainR;
 
-                    module.gainG = (int)((double)module.LVGreen / (double)ReferenceModule.LVGreen * (double)ReferenceModule.gainG + 0.5);
+                    module.gainG = (int)(module.LVGreen / (double)ReferenceModule.LVGreen * ReferenceModule.gainG + 0.5);
                     module.gainG = module.gainG < 0 ? 0 : module.gainG;
                     module.gainG = module.gainG >= 127 ? 127 : module.gainG;
 
-                    module.gainB = (int)((double)module.LVBlue / (double)ReferenceModule.LVBlue * (double)ReferenceModule.gainB + 0.5);
+                    module.gainB = (int)(module.LVBlue / (double)ReferenceModule.LVBlue * ReferenceModule.gainB + 0.5);
                     module.gainB = module.gainB < 0 ? 0 : module.gainB;
                     module.gainB = module.gainB >= 127 ? 127 : module.gainB;
                 }

@@ -25,7 +25,7 @@ namespace CabinetModeNamespace
             {
                 if (!constructed)
                 {
-                    Module1.delete((void*)memory, CabinetModePortSize);
+                    Module1.delete(memory, CabinetModePortSize);
                 }
             }
         }

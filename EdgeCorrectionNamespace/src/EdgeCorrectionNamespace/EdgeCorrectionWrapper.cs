@@ -13,7 +13,7 @@ namespace EdgeCorrectionNamespace
         {
             // The 0xA00 byte size must match the size passed to delete below, or the wrong amount
             // would be freed.
-            EdgeCorrectionPort* memory = (EdgeCorrectionPort*)Module1.@new((uint)0xA00);
+            EdgeCorrectionPort* memory = (EdgeCorrectionPort*)Module1.@new(0xA00);
             // Stays false only if the native constructor call throws, which is the one case where
             // the raw memory still has to be released here.
             bool constructed = false;
@@ -37,7 +37,7 @@ namespace EdgeCorrectionNamespace
                 // freeing it here would leave a dangling pointer.
                 if (!constructed)
                 {
-                    Module1.delete((void*)memory, (uint)0xA00);
+                    Module1.delete(memory, 0xA00);
                 }
             }
         }
