@@ -55,22 +55,22 @@ namespace ColorExpertCinema
                         rows = 1;
                         break;
                     case 24:
-                        columns = 8;
-                        rows = 3;
+                        columns = columns2K;
+                        rows = rows2K;
                         // Canvas bounds scale at 48 per column and 48 per row: 8 columns give 384,
                         // 3 rows give 144, 6 rows 288 and 8 rows 384.
                         canvasMaxPointX = canvasMinPoint + 384;
                         canvasMaxPointY = canvasMinPoint + 144;
                         break;
                     case 48:
-                        columns = 8;
-                        rows = 6;
+                        columns = columns4K;
+                        rows = rows4K;
                         canvasMaxPointX = canvasMinPoint + 384;
                         canvasMaxPointY = canvasMinPoint + 288;
                         break;
                     case 88:
                         columns = columns8K;
-                        rows = 8;
+                        rows = rows8K;
                         canvasMaxPointX = canvasMinPoint + 528;
                         canvasMaxPointY = canvasMinPoint + 384;
                         break;
@@ -86,8 +86,8 @@ namespace ColorExpertCinema
                     // Each cabinet is 4 modules wide and 6 tall, so module_size is the largest
                     // square that fits both ways: for 8x3 the width gives canvasWidth/32 and the
                     // height canvasHeight/18, and the smaller wins.
-                    double width = canvasWidth / (columns * 4);
-                    double height = canvasHeight / (rows * 6);
+                    double width = canvasWidth / (columns * modulesOnCabinetRow);
+                    double height = canvasHeight / (rows * modulesOnCabinetColumn);
                     if (height < width) module_size = height;
                     else module_size = width;
 
@@ -113,8 +113,8 @@ namespace ColorExpertCinema
                     // at the corner.
                     if (rBtnOptionMulti != null && rBtnOptionMulti.IsChecked == true && tabControl.SelectedIndex == 1)
                     {
-                        modWidth = module_size * 4;
-                        modHeight = module_size * 6;
+                        modWidth = module_size * modulesOnCabinetRow;
+                        modHeight = module_size * modulesOnCabinetColumn;
                     }
                     else
                     {

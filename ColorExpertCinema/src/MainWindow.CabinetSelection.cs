@@ -997,13 +997,13 @@ namespace ColorExpertCinema
         private Grid createCabinet(double moduleSize)
         {
             Grid grid = new Grid();
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < modulesOnCabinetRow; i++)
             {
                 ColumnDefinition col = new ColumnDefinition();
                 col.Width = new GridLength(moduleSize);
                 grid.ColumnDefinitions.Add(col);
             }
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < modulesOnCabinetColumn; i++)
             {
                 RowDefinition row = new RowDefinition();
                 row.Height = new GridLength(moduleSize);

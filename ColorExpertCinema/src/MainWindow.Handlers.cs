@@ -789,10 +789,10 @@ namespace ColorExpertCinema
             // StartPoint to the (0,0) "no drag" marker.
             StartPoint = Mouse.GetPosition(moduleCanvas);
             if (
-                StartPoint.X < 23 ||
-                StartPoint.Y < 23 ||
-                StartPoint.X > 227 ||
-                StartPoint.Y > 429
+                StartPoint.X < canvasModuleMinPoint ||
+                StartPoint.Y < canvasModuleMinPoint ||
+                StartPoint.X > canvasModuleMaxPointX ||
+                StartPoint.Y > canvasModuleMaxPointY
                 )
             {
                 StartPoint = new Point();
@@ -854,10 +854,10 @@ namespace ColorExpertCinema
                     Point lastMousePosition = PointWhereMouseIs;
                     PointWhereMouseIs = Mouse.GetPosition(moduleCanvas);
                     if (
-                        PointWhereMouseIs.X < 23 ||
-                        PointWhereMouseIs.Y < 23 ||
-                        PointWhereMouseIs.X > 227 ||
-                        PointWhereMouseIs.Y > 429
+                        PointWhereMouseIs.X < canvasModuleMinPoint ||
+                        PointWhereMouseIs.Y < canvasModuleMinPoint ||
+                        PointWhereMouseIs.X > canvasModuleMaxPointX ||
+                        PointWhereMouseIs.Y > canvasModuleMaxPointY
                         )
                     {
                         PointWhereMouseIs = lastMousePosition;

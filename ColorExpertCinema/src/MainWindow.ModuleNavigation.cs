@@ -926,8 +926,8 @@ namespace ColorExpertCinema
                             mainGrid.LayoutTransform = new ScaleTransform(zoom, zoom);
                             mainGrid.MaxHeight = canvasHeight;
                             mainGrid.MaxWidth = canvasWidth;
-                            edgeDragZoomRectangle.Height = 92.575;
-                            edgeDragZoomRectangle.Width = 154;
+                            edgeDragZoomRectangle.Height = mirrorHeight;
+                            edgeDragZoomRectangle.Width = mirrorWidth;
 
                         }
                         else if (transf.HasAnimatedProperties == false)

@@ -242,7 +242,7 @@ namespace ColorExpertCinema
         internal ScrollViewer edgeContent = new ScrollViewer { Name = "edgeContent" };
         internal TextBlock tbEdgeCorrectionHelper = new TextBlock { Name = "tbEdgeCorrectionHelper" };
         internal Label edgeCorrectionDebugLBL = new Label { Name = "edgeCorrectionDebugLBL", Visibility = Visibility.Hidden };
-        internal ScrollViewer edgeScroller = new ScrollViewer { Name = "edgeScroller", Width = 880, Height = 529, HorizontalScrollBarVisibility = ScrollBarVisibility.Hidden, VerticalScrollBarVisibility = ScrollBarVisibility.Hidden };
+        internal ScrollViewer edgeScroller = new ScrollViewer { Name = "edgeScroller", Width = canvasWidth, Height = canvasHeight, HorizontalScrollBarVisibility = ScrollBarVisibility.Hidden, VerticalScrollBarVisibility = ScrollBarVisibility.Hidden };
         internal Grid edgeGrid = new Grid { Name = "edgeGrid" };
         internal Label lblSelectOption = new Label { Name = "lblSelectOption", Content = "OPTION" };
         /// <summary>
@@ -256,10 +256,10 @@ namespace ColorExpertCinema
         /// Edge offsets for the four sides; typed text is filtered and each side has its own
         /// ValueChanged handler.
         /// </summary>
-        internal IntegerUpDown iudEdgeTop = new IntegerUpDown { Name = "iudEdgeTop", Minimum = 0, Maximum = 32767, Increment = 50, Value = 16384 };
-        internal IntegerUpDown iudEdgeLeft = new IntegerUpDown { Name = "iudEdgeLeft", Minimum = 0, Maximum = 32767, Increment = 50, Value = 16384 };
-        internal IntegerUpDown iudEdgeRight = new IntegerUpDown { Name = "iudEdgeRight", Minimum = 0, Maximum = 32767, Increment = 50, Value = 16384 };
-        internal IntegerUpDown iudEdgeBottom = new IntegerUpDown { Name = "iudEdgeBottom", Minimum = 0, Maximum = 32767, Increment = 50, Value = 16384 };
+        internal IntegerUpDown iudEdgeTop = new IntegerUpDown { Name = "iudEdgeTop", Minimum = 0, Maximum = 32767, Increment = 50, Value = defaultEdgeValue };
+        internal IntegerUpDown iudEdgeLeft = new IntegerUpDown { Name = "iudEdgeLeft", Minimum = 0, Maximum = 32767, Increment = 50, Value = defaultEdgeValue };
+        internal IntegerUpDown iudEdgeRight = new IntegerUpDown { Name = "iudEdgeRight", Minimum = 0, Maximum = 32767, Increment = 50, Value = defaultEdgeValue };
+        internal IntegerUpDown iudEdgeBottom = new IntegerUpDown { Name = "iudEdgeBottom", Minimum = 0, Maximum = 32767, Increment = 50, Value = defaultEdgeValue };
         internal Label lblNumericUnit = new Label { Name = "lblNumericUnit", Content = "UNIT" };
         /// <summary>
         /// Step sizes of 50, 100 and 200 for single edge correction, each with its own Checked
@@ -289,8 +289,8 @@ namespace ColorExpertCinema
         /// <summary>
         /// Takes MouseDown and MouseMove for drag zoom; edgeDragZoomRectangle is the drag area.
         /// </summary>
-        internal Grid edgeGridMirror = new Grid { Name = "edgeGridMirror", Width = 154, Height = 92.575, Background = Brushes.DimGray };
-        internal Rectangle edgeDragZoomRectangle = new Rectangle { Name = "edgeDragZoomRectangle", Width = 154, Height = 92.575, Stroke = Brushes.White, HorizontalAlignment = HorizontalAlignment.Left, VerticalAlignment = VerticalAlignment.Top };
+        internal Grid edgeGridMirror = new Grid { Name = "edgeGridMirror", Width = mirrorWidth, Height = mirrorHeight, Background = Brushes.DimGray };
+        internal Rectangle edgeDragZoomRectangle = new Rectangle { Name = "edgeDragZoomRectangle", Width = mirrorWidth, Height = mirrorHeight, Stroke = Brushes.White, HorizontalAlignment = HorizontalAlignment.Left, VerticalAlignment = VerticalAlignment.Top };
         /// <summary>
         /// Offset used in multi edge correction.
         /// </summary>
