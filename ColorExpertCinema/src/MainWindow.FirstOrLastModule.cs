@@ -40,7 +40,7 @@ namespace ColorExpertCinema
             // The dragged border's Tag names its side; "T"/"B" runs the horizontal branch and
             // "L"/"R" the vertical one. Any other value leaves targetModule null, so nothing is
             // applied.
-            string color = dragBorder.Tag.ToString();
+            string dragSide = dragBorder.Tag.ToString();
 
             Grid draggingBorderParent = (dragBorder.Parent as Grid);
             Grid draggingBordermostParent = (dragBorder.Parent as Grid);
@@ -57,7 +57,7 @@ namespace ColorExpertCinema
             // A selected border must exist on both end modules, because its Tag is dereferenced
             // with no null check.
             Border firstModuleBorder = getSelectedBorderOnModule(firstModule);
-            string firstModuleBorderColor = firstModuleBorder.Tag.ToString();
+            string firstModuleBorderSide = firstModuleBorder.Tag.ToString();
 
             int firstIndex = (firstModule.Tag as List<int>)[0];
             int firstModCol = (firstModule.Tag as List<int>)[1];
@@ -71,7 +71,7 @@ namespace ColorExpertCinema
             Grid lastModuleParent = (lastModule.Parent as Grid);
 
             Border lastModuleBorder = getSelectedBorderOnModule(lastModule);
-            string lastModuleBorderColor = lastModuleBorder.Tag.ToString();
+            string lastModuleBorderSide = lastModuleBorder.Tag.ToString();
 
             int lastIndex = (lastModule.Tag as List<int>)[0];
             int lastModCol = (lastModule.Tag as List<int>)[1];
@@ -118,7 +118,7 @@ namespace ColorExpertCinema
 
             // Horizontal edges walk sideways. A module's index runs 0..3 inside its parent, and
             // parent slot 5 orders the parents from left to right.
-            if (color == "T" || color == "B")
+            if (dragSide == "T" || dragSide == "B")
             {
                 // The first sideways hover fixes the drag direction. Because | binds tighter than
                 // ==, this condition is only true for "R" when the direction is already null. It
@@ -147,7 +147,7 @@ namespace ColorExpertCinema
                                     if (index == lastIndex - 1)
                                     {
                                         targetModule = lastModule;
-                                        targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                        targetBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                         edgeCorrectionValue = 0.8;
                                     }
                                 }
@@ -158,7 +158,7 @@ namespace ColorExpertCinema
                                         tempParent = lastModuleParent;
 
                                         targetModule = lastModule;
-                                        targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                        targetBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                         edgeCorrectionValue = 0.81;
                                     }
                                 }
@@ -176,7 +176,7 @@ namespace ColorExpertCinema
                                         {
                                             t = tempParent.Tag as List<int>;
                                             targetModule = FindName("C" + t[0] + "C" + 3 + "R" + lastModCol) as Grid;
-                                            targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                            targetBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                             edgeCorrectionValue = 0.9;
                                         }
                                     }
@@ -187,7 +187,7 @@ namespace ColorExpertCinema
                                         // lastIndex is at least 1 here, so lastIndex - 1 is a
                                         // valid index within the same parent.
                                         targetModule = FindName("C" + t[0] + "C" + (lastIndex - 1) + "R" + lastModCol) as Grid;
-                                        targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                        targetBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                         edgeCorrectionValue = 1;
                                     }
                                 }
@@ -209,9 +209,9 @@ namespace ColorExpertCinema
                                         if (index == firstIndex - 2)
                                         {
                                             targetModule = FindName("C" + fmp[0] + "C" + (firstIndex - 1) + "R" + firstModCol) as Grid;
-                                            previousBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                            previousBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                             targetModule = FindName("C" + fmp[0] + "C" + (firstIndex - 2) + "R" + firstModCol) as Grid;
-                                            targetBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                            targetBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                             edgeCorrectionValue = 1.2;
                                         }
                                     }
@@ -234,7 +234,7 @@ namespace ColorExpertCinema
                                     // module is the seam between two parents.
                                     if (index == 3 && lastIndex == 0)
                                     {
-                                        targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                        targetBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                         edgeCorrectionValue = 1.9;
                                     }
                                 }
@@ -248,7 +248,7 @@ namespace ColorExpertCinema
                                         tempParent = firstModuleParent;
                                         t = tempParent.Tag as List<int>;
                                         targetModule = FindName("C" + t[0] + "C" + 0 + "R" + firstModCol) as Grid;
-                                        targetBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                        targetBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                         edgeCorrectionValue = 6;
                                     }
                                     else if (index == 2 && firstIndex == 0)
@@ -256,7 +256,7 @@ namespace ColorExpertCinema
                                         tempParent = firstModuleParent;
                                         t = tempParent.Tag as List<int>;
                                         targetModule = FindName("C" + fmp[1] + "C" + 3 + "R" + firstModCol) as Grid;
-                                        targetBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                        targetBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                         edgeCorrectionValue = 6.1;
                                     }
                                 }
@@ -270,13 +270,13 @@ namespace ColorExpertCinema
                                     if (index == 3 && lastIndex == 0)
                                     {
                                         targetModule = FindName("C" + t[0] + "C" + 3 + "R" + lastModCol) as Grid;
-                                        targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                        targetBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                         edgeCorrectionValue = 2;
                                     }
                                     else if (t[0] == fmp[0] && firstIndex >= 1)
                                     {
                                         targetModule = FindName("C" + t[0] + "C" + (firstIndex - 1) + "R" + firstModCol) as Grid;
-                                        targetBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                        targetBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                         edgeCorrectionValue = 2.1;
 
                                         // Keeps the skipped border as previousBorder, so it is
@@ -294,17 +294,17 @@ namespace ColorExpertCinema
                                                 if (index == 3 && firstIndex == 1)
                                                 {
                                                     targetModule = FindName("C" + fmp[0] + "C" + 0 + "R" + lastModCol) as Grid;
-                                                    previousBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                                    previousBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                                     targetModule = FindName("C" + t[0] + "C" + index + "R" + lastModCol) as Grid;
-                                                    targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                                    targetBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                                     edgeCorrectionValue = 2.11;
                                                 }
                                                 else if (index == 2 && firstIndex == 0)
                                                 {
                                                     targetModule = FindName("C" + t[0] + "C" + 3 + "R" + lastModCol) as Grid;
-                                                    previousBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                                    previousBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                                     targetModule = FindName("C" + t[0] + "C" + index + "R" + lastModCol) as Grid;
-                                                    targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                                    targetBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                                     edgeCorrectionValue = 2.12;
                                                 }
                                             }
@@ -326,17 +326,17 @@ namespace ColorExpertCinema
                                     if (index == 3 && firstIndex == 1)
                                     {
                                         targetModule = FindName("C" + fmp[0] + "C" + 0 + "R" + lastModCol) as Grid;
-                                        previousBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                        previousBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                         targetModule = FindName("C" + t[0] + "C" + index + "R" + lastModCol) as Grid;
-                                        targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                        targetBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                         edgeCorrectionValue = 2.2;
                                     }
                                     else if (index == 2 && firstIndex == 0)
                                     {
                                         targetModule = FindName("C" + t[0] + "C" + 3 + "R" + lastModCol) as Grid;
-                                        previousBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                        previousBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                         targetModule = FindName("C" + t[0] + "C" + index + "R" + lastModCol) as Grid;
-                                        targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                        targetBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                         edgeCorrectionValue = 2.3;
                                     }
                                 }
@@ -351,9 +351,9 @@ namespace ColorExpertCinema
                                     // firstIndex - 2 must be 0 or more, or FindName returns null
                                     // and the clamp below is skipped.
                                     targetModule = FindName("C" + t[0] + "C" + (firstIndex - 1) + "R" + lastModCol) as Grid;
-                                    previousBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                    previousBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                     targetModule = FindName("C" + t[0] + "C" + (firstIndex - 2) + "R" + lastModCol) as Grid;
-                                    targetBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                    targetBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                     edgeCorrectionValue = 2.4;
                                 }
                             }
@@ -416,7 +416,7 @@ namespace ColorExpertCinema
                                 {
                                     tempParent = lastModuleParent;
                                     targetModule = lastModule;
-                                    targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                    targetBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                     edgeCorrectionValue = 3;
                                 }
                             }
@@ -433,7 +433,7 @@ namespace ColorExpertCinema
                                 if (index == 3 && firstIndex == 0)
                                 {
                                     targetModule = FindName("C" + t[0] + "C" + 3 + "R" + firstModCol) as Grid;
-                                    targetBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                    targetBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                     edgeCorrectionValue = 4;
                                 }
                                 else if (!startedBySelecting)
@@ -441,17 +441,17 @@ namespace ColorExpertCinema
                                     if (index == 3 && firstIndex == 1)
                                     {
                                         targetModule = FindName("C" + fmp[0] + "C" + 0 + "R" + firstModCol) as Grid;
-                                        previousBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                        previousBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                         targetModule = FindName("C" + t[0] + "C" + index + "R" + firstModCol) as Grid;
-                                        targetBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                        targetBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                         edgeCorrectionValue = 4.1;
                                     }
                                     else if (index == 2 && firstIndex == 0)
                                     {
                                         targetModule = FindName("C" + t[0] + "C" + 3 + "R" + firstModCol) as Grid;
-                                        previousBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                        previousBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                         targetModule = FindName("C" + t[0] + "C" + index + "R" + firstModCol) as Grid;
-                                        targetBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                        targetBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                         edgeCorrectionValue = 4.2;
                                     }
                                 }
@@ -469,7 +469,7 @@ namespace ColorExpertCinema
                                 if (firstIndex > 0 && index == firstIndex - 1)
                                 {
                                     targetModule = FindName("C" + t[0] + "C" + index + "R" + firstModCol) as Grid;
-                                    targetBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                    targetBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                     edgeCorrectionValue = 5;
                                 }
                                 else if (!startedBySelecting)
@@ -477,9 +477,9 @@ namespace ColorExpertCinema
                                     if (index == firstIndex - 2)
                                     {
                                         targetModule = FindName("C" + t[0] + "C" + (firstIndex - 1) + "R" + firstModCol) as Grid;
-                                        previousBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                        previousBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                         targetModule = FindName("C" + t[0] + "C" + index + "R" + firstModCol) as Grid;
-                                        targetBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                        targetBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                         edgeCorrectionValue = 5.1;
                                     }
                                 }
@@ -491,15 +491,12 @@ namespace ColorExpertCinema
                         if (tempParent != null && targetModule != null)
                         {
                             t = tempParent.Tag as List<int>;
-                            int vert = (targetModule.Tag as List<int>)[0];
-                            int hori = (targetModule.Tag as List<int>)[1];
-                            int mixe = (targetModule.Tag as List<int>)[2];
+                            int targetIndex = (targetModule.Tag as List<int>)[0];
 
                             if (dragSelection == false)
                             {
-                                vert = (targetModule.Tag as List<int>)[0];
-                                hori = (targetModule.Tag as List<int>)[1];
-                                if ((tempParent.Name == firstModuleParent.Name && vert < firstIndex) | t[5] < fmp[5])
+                                targetIndex = (targetModule.Tag as List<int>)[0];
+                                if ((tempParent.Name == firstModuleParent.Name && targetIndex < firstIndex) | t[5] < fmp[5])
                                 {
                                     edgeCorrectionValue += 0.0001;
                                     // disable the functioning increment
@@ -508,9 +505,8 @@ namespace ColorExpertCinema
                             }
                             else
                             {
-                                vert = (targetModule.Tag as List<int>)[0];
-                                hori = (targetModule.Tag as List<int>)[1];
-                                if ((tempParent.Name == firstModuleParent.Name && vert < firstIndex - 1 && startedBySelecting) | (t[0] == fmp[1] && vert < 3 && startedBySelecting) | t[5] < fmp[5] - 1)
+                                targetIndex = (targetModule.Tag as List<int>)[0];
+                                if ((tempParent.Name == firstModuleParent.Name && targetIndex < firstIndex - 1 && startedBySelecting) | (t[0] == fmp[1] && targetIndex < 3 && startedBySelecting) | t[5] < fmp[5] - 1)
                                 {
                                     edgeCorrectionValue += 0.0002;
                                     // disable the functioning increment
@@ -539,14 +535,14 @@ namespace ColorExpertCinema
                                 {
                                     tempParent = firstModuleParent;
                                     targetModule = firstModule;
-                                    targetBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                    targetBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                     edgeCorrectionValue = 6.11;
                                 }
                                 else if (!startedBySelecting && index == firstIndex)
                                 {
                                     tempParent = firstModuleParent;
                                     targetModule = firstModule;
-                                    targetBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                    targetBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                     edgeCorrectionValue = 6.12;
                                 }
                             }
@@ -560,7 +556,7 @@ namespace ColorExpertCinema
                                     t = tempParent.Tag as List<int>;
 
                                     targetModule = FindName("C" + t[0] + "C" + 0 + "R" + firstModCol) as Grid;
-                                    targetBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                    targetBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                     edgeCorrectionValue = 6.2;
                                 }
                             }
@@ -575,7 +571,7 @@ namespace ColorExpertCinema
                                     // startedBySelecting was handled above. Otherwise FindName
                                     // returns null.
                                     targetModule = FindName("C" + t[0] + "C" + (firstIndex + 1) + "R" + firstModCol) as Grid;
-                                    targetBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                    targetBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                     edgeCorrectionValue = 7;
                                 }
                             }
@@ -590,7 +586,7 @@ namespace ColorExpertCinema
                                 {
                                     tempParent = firstModuleParent;
                                     targetModule = firstModule;
-                                    targetBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                    targetBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                     edgeCorrectionValue = 7.8;
                                 }
                                 else if (hmp[5] == lmp[5])
@@ -611,13 +607,13 @@ namespace ColorExpertCinema
                                         if (index == 0)
                                         {
                                             targetModule = FindName("C" + t[0] + "C" + 0 + "R" + firstModCol) as Grid;
-                                            targetBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                            targetBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                             edgeCorrectionValue = 8;
                                         }
                                         else if (t[0] == lmp[0] && lastIndex <= 2 && startedBySelecting)
                                         {
                                             targetModule = FindName("C" + t[0] + "C" + (lastIndex + 1) + "R" + lastModCol) as Grid;
-                                            targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                            targetBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                             edgeCorrectionValue = 8.1;
                                         }
                                     }
@@ -635,9 +631,9 @@ namespace ColorExpertCinema
                                                 if (index == lastIndex + 2)
                                                 {
                                                     targetModule = FindName("C" + lmp[0] + "C" + (lastIndex + 1) + "R" + lastModCol) as Grid;
-                                                    previousBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                                    previousBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                                     targetModule = FindName("C" + t[0] + "C" + index + "R" + lastModCol) as Grid;
-                                                    targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                                    targetBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                                     edgeCorrectionValue = 8.11;
                                                 }
                                             }
@@ -651,17 +647,17 @@ namespace ColorExpertCinema
                                             if (lastIndex == 3 && index == 1)
                                             {
                                                 targetModule = FindName("C" + t[0] + "C" + 0 + "R" + lastModCol) as Grid;
-                                                previousBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                                previousBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                                 targetModule = FindName("C" + t[0] + "C" + index + "R" + lastModCol) as Grid;
-                                                targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                                targetBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                                 edgeCorrectionValue = 8.2;
                                             }
                                             else if (lastIndex == 2 && index == 0)
                                             {
                                                 targetModule = FindName("C" + lmp[0] + "C" + (lastIndex + 1) + "R" + lastModCol) as Grid;
-                                                previousBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                                previousBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                                 targetModule = FindName("C" + t[0] + "C" + index + "R" + lastModCol) as Grid;
-                                                targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                                targetBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                                 edgeCorrectionValue = 8.21;
                                             }
                                         }
@@ -682,9 +678,9 @@ namespace ColorExpertCinema
                                         // The row part of this name uses firstModCol, while the
                                         // other branches use lastModCol.
                                         targetModule = FindName("C" + lmp[0] + "C" + (lastIndex + 1) + "R" + firstModCol) as Grid;
-                                        previousBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                        previousBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                         targetModule = FindName("C" + t[0] + "C" + index + "R" + firstModCol) as Grid;
-                                        targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                        targetBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                         edgeCorrectionValue = 8.3;
                                     }
                                 }
@@ -699,17 +695,17 @@ namespace ColorExpertCinema
                                     if (index == 0 && lastIndex == 2)
                                     {
                                         targetModule = FindName("C" + lmp[0] + "C" + (lastIndex + 1) + "R" + lastModCol) as Grid;
-                                        previousBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                        previousBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                         targetModule = FindName("C" + t[0] + "C" + index + "R" + lastModCol) as Grid;
-                                        targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                        targetBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                         edgeCorrectionValue = 8.4;
                                     }
                                     else if (index == 1 && lastIndex == 3)
                                     {
                                         targetModule = FindName("C" + t[0] + "C" + 0 + "R" + lastModCol) as Grid;
-                                        previousBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                        previousBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                         targetModule = FindName("C" + t[0] + "C" + index + "R" + lastModCol) as Grid;
-                                        targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                        targetBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                         edgeCorrectionValue = 8.5;
                                     }
                                 }
@@ -723,9 +719,8 @@ namespace ColorExpertCinema
                             t = tempParent.Tag as List<int>;
                             if (dragSelection == false)
                             {
-                                int heap = (targetModule.Tag as List<int>)[0];
-                                int hepe = (targetModule.Tag as List<int>)[1];
-                                if ((tempParent.Name == lastModuleParent.Name && heap > lastIndex) | t[5] > lmp[5])
+                                int targetIndex = (targetModule.Tag as List<int>)[0];
+                                if ((tempParent.Name == lastModuleParent.Name && targetIndex > lastIndex) | t[5] > lmp[5])
                                 {
                                     edgeCorrectionValue += 0.0001;
                                     // disable the functioning increment
@@ -734,9 +729,8 @@ namespace ColorExpertCinema
                             }
                             else
                             {
-                                int heap = (targetModule.Tag as List<int>)[0];
-                                int hepe = (targetModule.Tag as List<int>)[1];
-                                if ((tempParent.Name == lastModuleParent.Name && heap > lastIndex + 1 && startedBySelecting) | (t[0] == lmp[3] && heap > 0 && startedBySelecting) | t[5] > lmp[5] + 1)
+                                int targetIndex = (targetModule.Tag as List<int>)[0];
+                                if ((tempParent.Name == lastModuleParent.Name && targetIndex > lastIndex + 1 && startedBySelecting) | (t[0] == lmp[3] && targetIndex > 0 && startedBySelecting) | t[5] > lmp[5] + 1)
                                 {
                                     edgeCorrectionValue += 0.0002;
                                     // disable the functioning increment
@@ -759,7 +753,7 @@ namespace ColorExpertCinema
                                 {
                                     tempParent = firstModuleParent;
                                     targetModule = firstModule;
-                                    targetBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                    targetBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                     edgeCorrectionValue = 9;
                                 }
                             }
@@ -771,7 +765,7 @@ namespace ColorExpertCinema
                                 {
                                     tempParent = firstModuleParent;
                                     targetModule = firstModule;
-                                    targetBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                    targetBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                     edgeCorrectionValue = 9.9;
                                 }
                             }
@@ -787,7 +781,7 @@ namespace ColorExpertCinema
                                 {
                                     t = tempParent.Tag as List<int>;
                                     targetModule = FindName("C" + t[0] + "C" + 0 + "R" + lastModCol) as Grid;
-                                    targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                    targetBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                     edgeCorrectionValue = 10;
                                 }
                             }
@@ -798,7 +792,7 @@ namespace ColorExpertCinema
                                 {
                                     t = tempParent.Tag as List<int>;
                                     targetModule = FindName("C" + t[0] + "C" + (lastIndex + 1) + "R" + lastModCol) as Grid;
-                                    targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                    targetBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                     edgeCorrectionValue = 11;
                                 }
                             }
@@ -811,9 +805,9 @@ namespace ColorExpertCinema
                                     if (index == lastIndex + 2)
                                     {
                                         targetModule = FindName("C" + lmp[0] + "C" + (lastIndex + 1) + "R" + lastModCol) as Grid;
-                                        previousBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                        previousBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                         targetModule = FindName("C" + t[0] + "C" + index + "R" + lastModCol) as Grid;
-                                        targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                        targetBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                         edgeCorrectionValue = 11.1;
                                     }
                                 }
@@ -829,7 +823,7 @@ namespace ColorExpertCinema
                                 if (lastIndex == 3 && index == 0)
                                 {
                                     targetModule = FindName("C" + t[0] + "C" + 0 + "R" + lastModCol) as Grid;
-                                    targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                    targetBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                     edgeCorrectionValue = 12;
                                 }
                                 else if (!startedBySelecting)
@@ -842,17 +836,17 @@ namespace ColorExpertCinema
                                         if (index == 0 && lastIndex == 2)
                                         {
                                             targetModule = FindName("C" + lmp[0] + "C" + 3 + "R" + lastModCol) as Grid;
-                                            previousBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                            previousBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                             targetModule = FindName("C" + t[0] + "C" + index + "R" + lastModCol) as Grid;
-                                            targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                            targetBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                             edgeCorrectionValue = 12.1;
                                         }
                                         else if (index == 1 && lastIndex == 3)
                                         {
                                             targetModule = FindName("C" + t[0] + "C" + 0 + "R" + lastModCol) as Grid;
-                                            previousBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                            previousBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                             targetModule = FindName("C" + t[0] + "C" + index + "R" + lastModCol) as Grid;
-                                            targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                            targetBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                             edgeCorrectionValue = 12.2;
                                         }
                                     }
@@ -864,12 +858,10 @@ namespace ColorExpertCinema
                         if (tempParent != null && targetModule != null)
                         {
                             t = tempParent.Tag as List<int>;
-                            int heap = (targetModule.Tag as List<int>)[0];
-                            int hepe = (targetModule.Tag as List<int>)[1];
-                            int hepl = (targetModule.Tag as List<int>)[2];
+                            int targetIndex = (targetModule.Tag as List<int>)[0];
                             if (dragSelection == false)
                             {
-                                if ((tempParent.Name == lastModuleParent.Name && heap > lastIndex) | t[5] > lmp[5])
+                                if ((tempParent.Name == lastModuleParent.Name && targetIndex > lastIndex) | t[5] > lmp[5])
                                 {
                                     edgeCorrectionValue += 0.0001;
                                     // disable the functioning increment
@@ -878,9 +870,8 @@ namespace ColorExpertCinema
                             }
                             else
                             {
-                                heap = (targetModule.Tag as List<int>)[0];
-                                hepe = (targetModule.Tag as List<int>)[1];
-                                if ((tempParent.Name == lastModuleParent.Name && heap > lastIndex + 1 && startedBySelecting) | (t[0] == lmp[3] && heap > 0 && startedBySelecting) | t[5] > lmp[5] + 1)
+                                targetIndex = (targetModule.Tag as List<int>)[0];
+                                if ((tempParent.Name == lastModuleParent.Name && targetIndex > lastIndex + 1 && startedBySelecting) | (t[0] == lmp[3] && targetIndex > 0 && startedBySelecting) | t[5] > lmp[5] + 1)
                                 {
                                     edgeCorrectionValue += 0.0002;
                                     // disable the functioning increment
@@ -896,7 +887,7 @@ namespace ColorExpertCinema
             // hovering over a module that is VERTICALLY MOVING
             ////////////////////////////////////////////////////////////
 
-            else if (color == "L" | color == "R")
+            else if (dragSide == "L" | dragSide == "R")
             {
                 // Vertical edges walk up and down. Column runs 0..5 inside a parent, and parent
                 // slot 6 orders the parents from top to bottom.
@@ -923,7 +914,7 @@ namespace ColorExpertCinema
                                     {
                                         tempParent = lastModuleParent;
                                         targetModule = lastModule;
-                                        targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                        targetBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                         edgeCorrectionValue = 12.5;
                                     }
                                 }
@@ -933,7 +924,7 @@ namespace ColorExpertCinema
                                     {
                                         tempParent = lastModuleParent;
                                         targetModule = lastModule;
-                                        targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                        targetBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                         edgeCorrectionValue = 12.6;
                                     }
                                 }
@@ -949,9 +940,9 @@ namespace ColorExpertCinema
                                         if (modCol == firstModCol - 2)
                                         {
                                             targetModule = FindName("C" + t[0] + "C" + firstIndex + "R" + (firstModCol - 1)) as Grid;
-                                            previousBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                            previousBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                             targetModule = FindName("C" + t[0] + "C" + firstIndex + "R" + modCol) as Grid;
-                                            targetBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                            targetBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                             edgeCorrectionValue = 13;
                                         }
                                     }
@@ -975,7 +966,7 @@ namespace ColorExpertCinema
                                     if (modCol == 5 && lastModCol == 0)
                                     {
                                         targetModule = lastModule;
-                                        targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                        targetBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                         edgeCorrectionValue = 14.9;
                                     }
                                 }
@@ -995,13 +986,13 @@ namespace ColorExpertCinema
                                             // above. firstIndex keeps the module on the same
                                             // index.
                                             targetModule = FindName("C" + t[0] + "C" + firstIndex + "R" + 5) as Grid;
-                                            targetBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                            targetBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                             edgeCorrectionValue = 15;
                                         }
                                         else if (t[0] == fmp[0] && modCol == firstModCol - 1)
                                         {
                                             targetModule = FindName("C" + t[0] + "C" + firstIndex + "R" + (firstModCol - 1)) as Grid;
-                                            targetBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                            targetBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                             edgeCorrectionValue = 15.1;
                                         }
                                     }
@@ -1014,9 +1005,9 @@ namespace ColorExpertCinema
                                             if (modCol == firstModCol - 2)
                                             {
                                                 targetModule = FindName("C" + fmp[0] + "C" + firstIndex + "R" + (firstModCol - 1)) as Grid;
-                                                previousBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                                previousBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                                 targetModule = FindName("C" + t[0] + "C" + firstIndex + "R" + modCol) as Grid;
-                                                targetBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                                targetBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                                 edgeCorrectionValue = 15.22;
                                             }
                                         }
@@ -1031,17 +1022,17 @@ namespace ColorExpertCinema
                                                 if (modCol == 4 && firstModCol == 0)
                                                 {
                                                     targetModule = FindName("C" + t[0] + "C" + firstIndex + "R" + 5) as Grid;
-                                                    previousBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                                    previousBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                                     targetModule = FindName("C" + t[0] + "C" + firstIndex + "R" + modCol) as Grid;
-                                                    targetBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                                    targetBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                                     edgeCorrectionValue = 15.23;
                                                 }
                                                 else if (modCol == 5 && firstModCol == 1)
                                                 {
                                                     targetModule = FindName("C" + fmp[0] + "C" + firstIndex + "R" + 0) as Grid;
-                                                    previousBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                                    previousBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                                     targetModule = FindName("C" + t[0] + "C" + firstIndex + "R" + modCol) as Grid;
-                                                    targetBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                                    targetBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                                     edgeCorrectionValue = 15.24;
                                                 }
                                             }
@@ -1061,9 +1052,9 @@ namespace ColorExpertCinema
                                     if (modCol == firstModCol - 2)
                                     {
                                         targetModule = FindName("C" + t[0] + "C" + firstIndex + "R" + (firstModCol - 1)) as Grid;
-                                        previousBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                        previousBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                         targetModule = FindName("C" + t[0] + "C" + firstIndex + "R" + modCol) as Grid;
-                                        targetBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                        targetBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                         edgeCorrectionValue = 15.3;
                                     }
                                 }
@@ -1077,17 +1068,17 @@ namespace ColorExpertCinema
                                     if (modCol == 5 && firstModCol == 1)
                                     {
                                         targetModule = FindName("C" + fmp[0] + "C" + firstIndex + "R" + (firstModCol - 1)) as Grid;
-                                        previousBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                        previousBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                         targetModule = FindName("C" + t[0] + "C" + firstIndex + "R" + modCol) as Grid;
-                                        targetBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                        targetBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                         edgeCorrectionValue = 15.4;
                                     }
                                     else if (modCol == 4 && firstModCol == 0)
                                     {
                                         targetModule = FindName("C" + t[0] + "C" + firstIndex + "R" + 5) as Grid;
-                                        previousBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                        previousBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                         targetModule = FindName("C" + t[0] + "C" + firstIndex + "R" + modCol) as Grid;
-                                        targetBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                        targetBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                         edgeCorrectionValue = 15.5;
                                     }
                                 }
@@ -1100,9 +1091,8 @@ namespace ColorExpertCinema
                             t = tempParent.Tag as List<int>;
                             if (dragSelection == false)
                             {
-                                int zero = (targetModule.Tag as List<int>)[0];
-                                int one = (targetModule.Tag as List<int>)[1];
-                                if ((tempParent.Name == firstModuleParent.Name && one < firstModCol) | t[6] < fmp[6])
+                                int targetModCol = (targetModule.Tag as List<int>)[1];
+                                if ((tempParent.Name == firstModuleParent.Name && targetModCol < firstModCol) | t[6] < fmp[6])
                                 {
                                     edgeCorrectionValue += 0.0001;
                                     // disable the functioning increment
@@ -1111,9 +1101,8 @@ namespace ColorExpertCinema
                             }
                             else
                             {
-                                int zero = (targetModule.Tag as List<int>)[0];
-                                int one = (targetModule.Tag as List<int>)[1];
-                                if ((tempParent.Name == firstModuleParent.Name && one < firstModCol - 1 && startedBySelecting) | (t[0] == fmp[2] && one < 5 && startedBySelecting) | t[6] < fmp[6] - 1)
+                                int targetModCol = (targetModule.Tag as List<int>)[1];
+                                if ((tempParent.Name == firstModuleParent.Name && targetModCol < firstModCol - 1 && startedBySelecting) | (t[0] == fmp[2] && targetModCol < 5 && startedBySelecting) | t[6] < fmp[6] - 1)
                                 {
                                     edgeCorrectionValue += 0.0002;
                                     // disable the functioning increment
@@ -1135,7 +1124,7 @@ namespace ColorExpertCinema
                                 {
                                     tempParent = lastModuleParent;
                                     targetModule = lastModule;
-                                    targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                    targetBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                     edgeCorrectionValue = 16;
                                 }
                             }
@@ -1152,7 +1141,7 @@ namespace ColorExpertCinema
                                     if (modCol == firstModCol - 1)
                                     {
                                         targetModule = FindName("C" + t[0] + "C" + firstIndex + "R" + (firstModCol - 1)) as Grid;
-                                        targetBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                        targetBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                         edgeCorrectionValue = 17;
                                     }
                                 }
@@ -1161,9 +1150,9 @@ namespace ColorExpertCinema
                                     if (modCol == firstModCol - 2)
                                     {
                                         targetModule = FindName("C" + t[0] + "C" + firstIndex + "R" + (firstModCol - 1)) as Grid;
-                                        previousBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                        previousBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                         targetModule = FindName("C" + t[0] + "C" + firstIndex + "R" + modCol) as Grid;
-                                        targetBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                        targetBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                         edgeCorrectionValue = 18;
                                     }
                                 }
@@ -1181,7 +1170,7 @@ namespace ColorExpertCinema
                                     if (modCol == 5 && firstModCol == 0)
                                     {
                                         targetModule = FindName("C" + t[0] + "C" + firstIndex + "R" + 5) as Grid;
-                                        targetBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                        targetBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                         edgeCorrectionValue = 19;
                                     }
                                 }
@@ -1190,7 +1179,7 @@ namespace ColorExpertCinema
                                     if (modCol == 5 && firstModCol == 1)
                                     {
                                         targetModule = FindName("C" + fmp[0] + "C" + firstIndex + "R" + 0) as Grid;
-                                        previousBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                        previousBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                         // The next check overwrites these debug values when it
                                         // matches. The shared block after it then sets the real
                                         // target.
@@ -1199,7 +1188,7 @@ namespace ColorExpertCinema
                                     if (modCol == 4 && firstModCol == 0)
                                     {
                                         targetModule = FindName("C" + t[0] + "C" + firstIndex + "R" + 5) as Grid;
-                                        previousBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                        previousBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                         edgeCorrectionValue = 19.2;
                                     }
                                     // After the skipped border is recorded, the hovered module
@@ -1207,7 +1196,7 @@ namespace ColorExpertCinema
                                     if ((modCol == 5 && firstModCol == 1) || (modCol == 4 && firstModCol == 0))
                                     {
                                         targetModule = FindName("C" + t[0] + "C" + firstIndex + "R" + modCol) as Grid;
-                                        targetBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                        targetBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                     }
                                 }
                             }
@@ -1216,15 +1205,12 @@ namespace ColorExpertCinema
                         if (tempParent != null && targetModule != null)
                         {
                             t = tempParent.Tag as List<int>;
-                            int zero = (targetModule.Tag as List<int>)[0];
-                            int one = (targetModule.Tag as List<int>)[1];
-                            int two = (targetModule.Tag as List<int>)[2];
+                            int targetModCol = (targetModule.Tag as List<int>)[1];
 
                             if (dragSelection == false)
                             {
-                                zero = (targetModule.Tag as List<int>)[0];
-                                one = (targetModule.Tag as List<int>)[1];
-                                if ((tempParent.Name == firstModuleParent.Name && one < firstModCol) | t[6] < fmp[6])
+                                targetModCol = (targetModule.Tag as List<int>)[1];
+                                if ((tempParent.Name == firstModuleParent.Name && targetModCol < firstModCol) | t[6] < fmp[6])
                                 {
                                     edgeCorrectionValue += 0.0001;
                                     // disable the functioning increment
@@ -1233,11 +1219,10 @@ namespace ColorExpertCinema
                             }
                             else
                             {
-                                zero = (targetModule.Tag as List<int>)[0];
-                                one = (targetModule.Tag as List<int>)[1];
+                                targetModCol = (targetModule.Tag as List<int>)[1];
                                 // Because of precedence, the dragSelection test attaches only to
                                 // the first group. The other | terms still apply without it.
-                                if (dragSelection == true && (tempParent.Name == firstModuleParent.Name && one < firstModCol - 1 && startedBySelecting) | (t[0] == fmp[2] && one < 5 && startedBySelecting) | t[6] < fmp[6] - 1)
+                                if (dragSelection == true && (tempParent.Name == firstModuleParent.Name && targetModCol < firstModCol - 1 && startedBySelecting) | (t[0] == fmp[2] && targetModCol < 5 && startedBySelecting) | t[6] < fmp[6] - 1)
                                 {
                                     edgeCorrectionValue += 0.0002;
                                     // disable the functioning increment
@@ -1264,7 +1249,7 @@ namespace ColorExpertCinema
                                     {
                                         tempParent = firstModuleParent;
                                         targetModule = firstModule;
-                                        targetBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                        targetBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                         edgeCorrectionValue = 19.9;
                                     }
                                 }
@@ -1282,9 +1267,9 @@ namespace ColorExpertCinema
                                             // Skip downward: lastModCol + 1 becomes previousBorder
                                             // and lastModCol + 2 becomes the target.
                                             targetModule = FindName("C" + lmp[0] + "C" + lastIndex + "R" + (lastModCol + 1)) as Grid;
-                                            previousBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                            previousBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                             targetModule = FindName("C" + lmp[0] + "C" + lastIndex + "R" + (lastModCol + 2)) as Grid;
-                                            targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                            targetBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                             edgeCorrectionValue = 20;
                                         }
                                     }
@@ -1295,7 +1280,7 @@ namespace ColorExpertCinema
                                     {
                                         tempParent = firstModuleParent;
                                         targetModule = firstModule;
-                                        targetBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                        targetBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                         edgeCorrectionValue = 20.1;
                                     }
                                 }
@@ -1322,7 +1307,7 @@ namespace ColorExpertCinema
                                     if (modCol == 0 && firstModCol == 5)
                                     {
                                         targetModule = firstModule;
-                                        targetBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                        targetBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                         edgeCorrectionValue = 21.9;
                                     }
                                 }
@@ -1333,19 +1318,19 @@ namespace ColorExpertCinema
                                         if (modCol == 0 && firstModCol == 5)
                                         {
                                             targetModule = FindName("C" + t[0] + "C" + firstIndex + "R" + 0) as Grid;
-                                            targetBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                            targetBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                             edgeCorrectionValue = 22;
                                         }
                                         else if (hmp[6] == lmp[6] && lastModCol <= 4 && modCol == lastModCol + 1)
                                         {
                                             targetModule = FindName("C" + t[0] + "C" + lastIndex + "R" + (lastModCol + 1)) as Grid;
-                                            targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                            targetBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                             edgeCorrectionValue = 22.01;
                                         }
                                         else if (hmp[6] == lmp[6] + 1 && lastModCol == 5 && modCol == 0)
                                         {
                                             targetModule = FindName("C" + t[0] + "C" + lastIndex + "R" + 0) as Grid;
-                                            targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                            targetBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                             edgeCorrectionValue = 22.1;
                                         }
                                     }
@@ -1360,19 +1345,19 @@ namespace ColorExpertCinema
                                                 if (lastModCol == 5 && modCol == 1)
                                                 {
                                                     targetModule = FindName("C" + t[0] + "C" + lastIndex + "R" + 0) as Grid;
-                                                    previousBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                                    previousBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                                     targetModule = FindName("C" + t[0] + "C" + lastIndex + "R" + modCol) as Grid;
-                                                    targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                                    targetBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                                     edgeCorrectionValue = 22.11;
                                                 }
                                                 else if (lastModCol == 4 && modCol == 0)
                                                 {
                                                     targetModule = FindName("C" + lmp[0] + "C" + lastIndex + "R" + (lastModCol + 1)) as Grid;
-                                                    previousBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                                    previousBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                                     // This target uses firstIndex where the neighbouring
                                                     // cases use lastIndex.
                                                     targetModule = FindName("C" + t[0] + "C" + firstIndex + "R" + modCol) as Grid;
-                                                    targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                                    targetBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                                     edgeCorrectionValue = 22.12;
                                                 }
                                             }
@@ -1380,9 +1365,9 @@ namespace ColorExpertCinema
                                         else if (hmp[6] == lmp[6] && modCol == lastModCol + 2)
                                         {
                                             targetModule = FindName("C" + lmp[0] + "C" + lastIndex + "R" + (lastModCol + 1)) as Grid;
-                                            previousBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                            previousBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                             targetModule = FindName("C" + t[0] + "C" + lastIndex + "R" + modCol) as Grid;
-                                            targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                            targetBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                             edgeCorrectionValue = 22.13;
                                         }
                                     }
@@ -1400,9 +1385,9 @@ namespace ColorExpertCinema
                                     if (modCol == lastModCol + 2)
                                     {
                                         targetModule = FindName("C" + t[0] + "C" + lastIndex + "R" + (lastModCol + 1)) as Grid;
-                                        previousBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                        previousBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                         targetModule = FindName("C" + t[0] + "C" + lastIndex + "R" + (lastModCol + 2)) as Grid;
-                                        targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                        targetBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                         edgeCorrectionValue = 22.2;
                                     }
                                 }
@@ -1416,17 +1401,17 @@ namespace ColorExpertCinema
                                     if (modCol == 0 && lastModCol == 4)
                                     {
                                         targetModule = FindName("C" + lmp[0] + "C" + lastIndex + "R" + (lastModCol + 1)) as Grid;
-                                        previousBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                        previousBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                         targetModule = FindName("C" + t[0] + "C" + lastIndex + "R" + modCol) as Grid;
-                                        targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                        targetBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                         edgeCorrectionValue = 22.3;
                                     }
                                     else if (modCol == 1 && lastModCol == 5)
                                     {
                                         targetModule = FindName("C" + t[0] + "C" + lastIndex + "R" + 0) as Grid;
-                                        previousBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                        previousBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                         targetModule = FindName("C" + t[0] + "C" + lastIndex + "R" + modCol) as Grid;
-                                        targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                        targetBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                         edgeCorrectionValue = 22.4;
                                     }
                                 }
@@ -1440,9 +1425,8 @@ namespace ColorExpertCinema
 
                             if (dragSelection == false)
                             {
-                                int zero = (targetModule.Tag as List<int>)[0];
-                                int one = (targetModule.Tag as List<int>)[1];
-                                if ((tempParent.Name == lastModuleParent.Name && one > lastModCol) | t[6] > lmp[6])
+                                int targetModCol = (targetModule.Tag as List<int>)[1];
+                                if ((tempParent.Name == lastModuleParent.Name && targetModCol > lastModCol) | t[6] > lmp[6])
                                 {
                                     edgeCorrectionValue += 0.0001;
                                     // disable the functioning increment
@@ -1451,9 +1435,8 @@ namespace ColorExpertCinema
                             }
                             else
                             {
-                                int zero = (targetModule.Tag as List<int>)[0];
-                                int one = (targetModule.Tag as List<int>)[1];
-                                if ((tempParent.Name == lastModuleParent.Name && one > lastModCol + 1 && startedBySelecting) | (t[0] == lmp[4] && one > 0 && startedBySelecting) | t[6] > lmp[6] + 1)
+                                int targetModCol = (targetModule.Tag as List<int>)[1];
+                                if ((tempParent.Name == lastModuleParent.Name && targetModCol > lastModCol + 1 && startedBySelecting) | (t[0] == lmp[4] && targetModCol > 0 && startedBySelecting) | t[6] > lmp[6] + 1)
                                 {
                                     edgeCorrectionValue += 0.0002;
                                     // disable the functioning increment
@@ -1476,7 +1459,7 @@ namespace ColorExpertCinema
                                     {
                                         tempParent = firstModuleParent;
                                         targetModule = firstModule;
-                                        targetBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                        targetBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                         edgeCorrectionValue = 23;
                                     }
                                 }
@@ -1486,7 +1469,7 @@ namespace ColorExpertCinema
                                     {
                                         tempParent = firstModuleParent;
                                         targetModule = firstModule;
-                                        targetBorder = getSideBorderOnModule(firstModuleBorderColor, targetModule);
+                                        targetBorder = getSideBorderOnModule(firstModuleBorderSide, targetModule);
                                         edgeCorrectionValue = 23.1;
                                     }
                                 }
@@ -1503,7 +1486,7 @@ namespace ColorExpertCinema
                                     if (modCol == lastModCol + 1)
                                     {
                                         targetModule = FindName("C" + t[0] + "C" + lastIndex + "R" + (lastModCol + 1)) as Grid;
-                                        targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                        targetBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                         edgeCorrectionValue = 25;
                                     }
                                 }
@@ -1512,9 +1495,9 @@ namespace ColorExpertCinema
                                     if (modCol == lastModCol + 2)
                                     {
                                         targetModule = FindName("C" + t[0] + "C" + lastIndex + "R" + (lastModCol + 1)) as Grid;
-                                        previousBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                        previousBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                         targetModule = FindName("C" + t[0] + "C" + lastIndex + "R" + modCol) as Grid;
-                                        targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                        targetBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                         edgeCorrectionValue = 25.1;
                                     }
                                 }
@@ -1532,7 +1515,7 @@ namespace ColorExpertCinema
                                     if (modCol == 0 && lastModCol == 5)
                                     {
                                         targetModule = FindName("C" + t[0] + "C" + lastIndex + "R" + 0) as Grid;
-                                        targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                        targetBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                         edgeCorrectionValue = 26;
                                     }
                                 }
@@ -1541,19 +1524,19 @@ namespace ColorExpertCinema
                                     if (modCol == 0 && lastModCol == 4)
                                     {
                                         targetModule = FindName("C" + lmp[0] + "C" + lastIndex + "R" + 5) as Grid;
-                                        previousBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                        previousBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                         edgeCorrectionValue = 26.1;
                                     }
                                     if (modCol == 1 && lastModCol == 5)
                                     {
                                         targetModule = FindName("C" + t[0] + "C" + lastIndex + "R" + 0) as Grid;
-                                        previousBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                        previousBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                         edgeCorrectionValue = 26.11;
                                     }
                                     if ((modCol == 0 && lastModCol == 4) || (modCol == 1 && lastModCol == 5))
                                     {
                                         targetModule = FindName("C" + t[0] + "C" + lastIndex + "R" + modCol) as Grid;
-                                        targetBorder = getSideBorderOnModule(lastModuleBorderColor, targetModule);
+                                        targetBorder = getSideBorderOnModule(lastModuleBorderSide, targetModule);
                                     }
                                 }
                             }
@@ -1562,14 +1545,11 @@ namespace ColorExpertCinema
                         if (tempParent != null && targetModule != null)
                         {
                             t = tempParent.Tag as List<int>;
-                            int zero = (targetModule.Tag as List<int>)[0];
-                            int one = (targetModule.Tag as List<int>)[1];
-                            int two = (targetModule.Tag as List<int>)[2];
+                            int targetModCol = (targetModule.Tag as List<int>)[1];
                             if (dragSelection == false)
                             {
-                                zero = (targetModule.Tag as List<int>)[0];
-                                one = (targetModule.Tag as List<int>)[1];
-                                if ((tempParent.Name == lastModuleParent.Name && one > lastModCol) | t[6] > lmp[6])
+                                targetModCol = (targetModule.Tag as List<int>)[1];
+                                if ((tempParent.Name == lastModuleParent.Name && targetModCol > lastModCol) | t[6] > lmp[6])
                                 {
                                     edgeCorrectionValue += 0.0001;
                                     // disable the functioning increment
@@ -1578,11 +1558,10 @@ namespace ColorExpertCinema
                             }
                             else
                             {
-                                zero = (targetModule.Tag as List<int>)[0];
-                                one = (targetModule.Tag as List<int>)[1];
+                                targetModCol = (targetModule.Tag as List<int>)[1];
                                 // This version allows one more parent step past the last end only
                                 // while lastModCol is below 5.
-                                if ((tempParent.Name == lastModuleParent.Name && one > lastModCol + 1 && startedBySelecting) | (t[0] == lmp[4] && one > 0 && startedBySelecting) | (t[6] > lmp[6] + 1 && lastModCol < 5))
+                                if ((tempParent.Name == lastModuleParent.Name && targetModCol > lastModCol + 1 && startedBySelecting) | (t[0] == lmp[4] && targetModCol > 0 && startedBySelecting) | (t[6] > lmp[6] + 1 && lastModCol < 5))
                                 {
                                     edgeCorrectionValue += 0.0002;
                                     // disable the functioning increment
@@ -1605,7 +1584,6 @@ namespace ColorExpertCinema
                 // previousBorder must already be set by this point, or dereferencing its Parent
                 // throws.
                 string previousParentName = (previousBorder.Parent as Grid).Name;
-                string tp = targetModule.Name;
 
                 // Applies the chosen border before the mode checks below, so a switch into
                 // selection affects only the next hover.
