@@ -235,22 +235,22 @@ namespace ColorExpertCinema
       {
         if (item.GetType() == typeof(Grid))
         {
-          Grid Grid1 = item as Grid;
-          foreach (var item1 in Grid1.Children)
+          Grid outerGrid = item as Grid;
+          foreach (var outerGridChild in outerGrid.Children)
           {
-            if (item1.GetType() == typeof(Grid))
+            if (outerGridChild.GetType() == typeof(Grid))
             {
-              Grid Grid2 = item1 as Grid;
-              foreach (var item_ in Grid2.Children)
+              Grid innerGrid = outerGridChild as Grid;
+              foreach (var innerGridChild in innerGrid.Children)
               {
-                if (item_.GetType() == typeof(Canvas))
+                if (innerGridChild.GetType() == typeof(Canvas))
                 {
-                  Canvas canvasItem = item_ as Canvas;
-                  foreach (var item2 in canvasItem.Children)
+                  Canvas canvasItem = innerGridChild as Canvas;
+                  foreach (var canvasChild in canvasItem.Children)
                   {
-                    if (item2.GetType() == typeof(System.Windows.Controls.Primitives.ToggleButton))
+                    if (canvasChild.GetType() == typeof(System.Windows.Controls.Primitives.ToggleButton))
                     {
-                      ToggleButton btn = item2 as ToggleButton;
+                      ToggleButton btn = canvasChild as ToggleButton;
                       btn.IsChecked = selection;
                     }
                   }
@@ -355,19 +355,19 @@ namespace ColorExpertCinema
         int G_DEC_Val = 0;
         int B_DEC_Val = 0;
 
-        int Temp = 0;
+        int packedGain = 0;
 
-        Temp = _colorCorrection.ReadModuleGain(targetCabinetId, targetModuleId, 0);
+        packedGain = _colorCorrection.ReadModuleGain(targetCabinetId, targetModuleId, 0);
 
         // The gain is packed in decimal as RRRGGGBBB. For example, 150127080 gives R=150, G=127
         // and B=80. After subtracting _addingFactor, the sliders get 50, 27 and -20, which each
         // slider's Minimum raises to 0 without touching the other channels; a zero or failed
         // reading gives 0 on all three.
-        R_DEC_Val = (int)(Math.Floor((double)(Temp / 1000000)));
+        R_DEC_Val = (int)(Math.Floor((double)(packedGain / 1000000)));
         // The middle three decimal digits hold the green channel.
-        G_DEC_Val = (int)(Math.Floor((double)((Temp - ((int)Math.Floor((double)(Temp / 1000000))) * 1000000) / 1000)));
+        G_DEC_Val = (int)(Math.Floor((double)((packedGain - ((int)Math.Floor((double)(packedGain / 1000000))) * 1000000) / 1000)));
         // The last three decimal digits hold the blue channel.
-        B_DEC_Val = (int)(Math.Floor((double)(Temp - ((int)Math.Floor((double)(Temp / 1000000))) * 1000000 - ((int)Math.Floor((double)(Temp - ((int)Math.Floor((double)(Temp / 1000000))) * 1000000) / 1000)) * 1000)));
+        B_DEC_Val = (int)(Math.Floor((double)(packedGain - ((int)Math.Floor((double)(packedGain / 1000000))) * 1000000 - ((int)Math.Floor((double)(packedGain - ((int)Math.Floor((double)(packedGain / 1000000))) * 1000000) / 1000)) * 1000)));
 
 
         sdrRGain.Value = R_DEC_Val - _addingFactor;
@@ -492,13 +492,13 @@ namespace ColorExpertCinema
         {
           int progress = 0;
           BackgroundWorker worker = (sender as BackgroundWorker);
-          foreach (Cabinet cc in cabinetsConfigurationData)
+          foreach (Cabinet cab in cabinetsConfigurationData)
           {
-            foreach (Module mm in cc.module)
+            foreach (Module mod in cab.module)
             {
               // Modules with negative cabinet or module ids are skipped and do not advance the
               // progress bar.
-              if (cc.cabinetId >= 0 && mm.moduleId >= 0)
+              if (cab.cabinetId >= 0 && mod.moduleId >= 0)
               {
                 if (worker.CancellationPending == true)
                 {
@@ -508,11 +508,11 @@ namespace ColorExpertCinema
                 else
                 {
                   worker.ReportProgress(++progress);
-                  int edgeTop = mm.edgeTop;
-                  int edgeBottom =  mm.edgeBottom;
-                  int edgeLeft = mm.edgeLeft;
-                  int edgeRight =  mm.edgeRight;
-                  _edgeCorrectionBypass.ResetModuleCorrection(cc.cabinetId, mm.moduleId, edgeTop, edgeBottom, edgeLeft, edgeRight);
+                  int edgeTop = mod.edgeTop;
+                  int edgeBottom =  mod.edgeBottom;
+                  int edgeLeft = mod.edgeLeft;
+                  int edgeRight =  mod.edgeRight;
+                  _edgeCorrectionBypass.ResetModuleCorrection(cab.cabinetId, mod.moduleId, edgeTop, edgeBottom, edgeLeft, edgeRight);
                 }
               }
             }

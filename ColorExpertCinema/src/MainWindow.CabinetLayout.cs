@@ -163,8 +163,8 @@ namespace ColorExpertCinema
 
                             // A name left from an earlier build is dropped before it is registered
                             // again, since RegisterName fails on a name already in the scope.
-                            object nest = this.FindName(nestedTabGrid.Name);
-                            if (nest != null)
+                            object existing = this.FindName(nestedTabGrid.Name);
+                            if (existing != null)
                             {
                                 this.UnregisterName(nestedTabGrid.Name);
                             }
@@ -295,8 +295,8 @@ namespace ColorExpertCinema
 
                     int modID = getModuleID(c, r, columnCount);
                     tabGrid.Name = cabinetGrid.Name + "C" + c + "R" + r;
-                    object nest = this.FindName(tabGrid.Name);
-                    if (nest != null)
+                    object existing = this.FindName(tabGrid.Name);
+                    if (existing != null)
                     {
                         this.UnregisterName(tabGrid.Name);
                     }
@@ -396,8 +396,8 @@ namespace ColorExpertCinema
             {
                 if (child.GetType() == typeof(Grid))
                 {
-                    int chilCount = tabGrid.Children.IndexOf(child);
-                    return chilCount;
+                    int childIndex = tabGrid.Children.IndexOf(child);
+                    return childIndex;
                 }
             }
             return -1;

@@ -40,19 +40,19 @@ namespace ColorExpertCinema
                 {
                     if ((row as Grid).Name == clickedCabinetGridName)
                     {
-                        var grid_3 = row as Grid;
-                        foreach (UIElement grid2 in grid_3.Children)
+                        var outerGrid = row as Grid;
+                        foreach (UIElement grid2 in outerGrid.Children)
                         {
                             if (grid2.GetType() == typeof(Grid))
                             {
-                                var grid_2 = grid2 as Grid;
-                                foreach (UIElement canvas in grid_2.Children)
+                                var innerGrid = grid2 as Grid;
+                                foreach (UIElement canvas in innerGrid.Children)
                                 {
 
                                     if (canvas.GetType() == typeof(Canvas))
                                     {
-                                        var canvas_1 = canvas as Canvas;
-                                        foreach (UIElement independantToggle in canvas_1.Children)
+                                        var innerCanvas = canvas as Canvas;
+                                        foreach (UIElement independantToggle in innerCanvas.Children)
                                         {
                                             if (independantToggle.GetType() == typeof(ToggleButton))
                                                 (independantToggle as ToggleButton).IsChecked = false;
@@ -107,9 +107,9 @@ namespace ColorExpertCinema
 
             SaveSelectedBorder(currentBorder, false);
 
-            var tagetPannel = currentBorder.Parent as Grid;
+            var borderParent = currentBorder.Parent as Grid;
 
-            string p_GridName = tagetPannel.Name;
+            string p_GridName = borderParent.Name;
 
 
             // dragCount holds the names of the grids that have selected borders. Once it is empty,

@@ -191,10 +191,10 @@ namespace ColorExpertCinema
             string position = currentBorder.Tag.ToString();
             // Only modules whose Tag is a List<int> of [column, row, ...] take part. Any other Tag
             // skips the search and the method returns null.
-            Object myTagTypeHunter = moduleGrid.Tag;
-            if (myTagTypeHunter.GetType() == typeof(List<int>))
+            Object moduleTag = moduleGrid.Tag;
+            if (moduleTag.GetType() == typeof(List<int>))
             {
-                List<int> currentModuleCoordinates = myTagTypeHunter as List<int>;
+                List<int> currentModuleCoordinates = moduleTag as List<int>;
                 int currentModuleColumn = currentModuleCoordinates[0];
                 int currentModuleRow = currentModuleCoordinates[1];
                 foreach (UIElement children in cabinetGrid.Children)
@@ -355,8 +355,8 @@ namespace ColorExpertCinema
                     {
                         if(child.GetType() == typeof(Border))
                         {
-                            Brush bordrBrush = (child as Border).BorderBrush;
-                            if (bordrBrush != unselectedBrush && bordrBrush != highlightBrush)
+                            Brush borderBrush = (child as Border).BorderBrush;
+                            if (borderBrush != unselectedBrush && borderBrush != highlightBrush)
                                 selectedBorder = child as Border;
                         }
                     }
@@ -543,10 +543,10 @@ namespace ColorExpertCinema
                 if (module.GetType() == typeof(Grid))
                 {
                     Grid neighborModule = module as Grid;
-                    object myTagTypeHunter = neighborModule.Tag;
-                    if (myTagTypeHunter.GetType() == typeof(List<int>))
+                    object moduleTag = neighborModule.Tag;
+                    if (moduleTag.GetType() == typeof(List<int>))
                     {
-                        List<int> neighborModuleCoordinates = myTagTypeHunter as List<int>;
+                        List<int> neighborModuleCoordinates = moduleTag as List<int>;
                         int neighborModuleColumn = neighborModuleCoordinates[0];
                         int neighborModuleRow = neighborModuleCoordinates[1];
                         switch (borderPosition)

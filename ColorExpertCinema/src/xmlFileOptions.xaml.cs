@@ -228,9 +228,9 @@ namespace ColorExpertCinema
             bool? importColorimeterCalibrations = null, bool? importSerialNumber = null)
         {
             // These flags are cast with (bool) and must be non-null; importCabinetId is not read.
-            bool cc = (bool)importColorCorrections;
-            bool ec = (bool)importEdgeCorrections;
-            bool ciec = (bool)importColorimeterCalibrations;
+            bool colorCorrections = (bool)importColorCorrections;
+            bool edgeCorrections = (bool)importEdgeCorrections;
+            bool colorimeterCalibrations = (bool)importColorimeterCalibrations;
             // With no range typed, cabinets 0 to 287 inclusive are read.
             int[] startEndRange = range != string.Empty ? GetRange(range) : new int[] { 0, MaxCabinetLimit };
 
@@ -299,34 +299,34 @@ namespace ColorExpertCinema
                                         module.moduleId = Int32.Parse(dataType.InnerText);
                                         break;
                                     case (XMLTextColorR):
-                                        module.gainR = (cc) ? Int32.Parse(dataType.InnerText) : -1;
+                                        module.gainR = (colorCorrections) ? Int32.Parse(dataType.InnerText) : -1;
                                         break;
                                     case (XMLTextColorG):
-                                        module.gainG = (cc) ? Int32.Parse(dataType.InnerText) : -1;
+                                        module.gainG = (colorCorrections) ? Int32.Parse(dataType.InnerText) : -1;
                                         break;
                                     case (XMLTextColorB):
-                                        module.gainB = (cc) ? Int32.Parse(dataType.InnerText) : -1;
+                                        module.gainB = (colorCorrections) ? Int32.Parse(dataType.InnerText) : -1;
                                         break;
                                     case (XMLTextEdgeTop):
-                                        module.edgeTop = (ec) ? Int32.Parse(dataType.InnerText) : -1;
+                                        module.edgeTop = (edgeCorrections) ? Int32.Parse(dataType.InnerText) : -1;
                                         break;
                                     case (XMLTextEdgeBottom):
-                                        module.edgeBottom = (ec) ? Int32.Parse(dataType.InnerText) : -1;
+                                        module.edgeBottom = (edgeCorrections) ? Int32.Parse(dataType.InnerText) : -1;
                                         break;
                                     case (XMLTextEdgeLeft):
-                                        module.edgeLeft = (ec) ? Int32.Parse(dataType.InnerText) : -1;
+                                        module.edgeLeft = (edgeCorrections) ? Int32.Parse(dataType.InnerText) : -1;
                                         break;
                                     case (XMLTextEdgeRight):
-                                        module.edgeRight = (ec) ? Int32.Parse(dataType.InnerText) : -1;
+                                        module.edgeRight = (edgeCorrections) ? Int32.Parse(dataType.InnerText) : -1;
                                         break;
                                     case (XMLTextLVRed):
-                                        module.LVRed = (ciec) ? Int32.Parse(dataType.InnerText) : -1;
+                                        module.LVRed = (colorimeterCalibrations) ? Int32.Parse(dataType.InnerText) : -1;
                                         break;
                                     case (XMLTextLVGreen):
-                                        module.LVGreen = (ciec) ? Int32.Parse(dataType.InnerText) : -1;
+                                        module.LVGreen = (colorimeterCalibrations) ? Int32.Parse(dataType.InnerText) : -1;
                                         break;
                                     case (XMLTextLVBlue):
-                                        module.LVBlue = (ciec) ? Int32.Parse(dataType.InnerText) : -1;
+                                        module.LVBlue = (colorimeterCalibrations) ? Int32.Parse(dataType.InnerText) : -1;
                                         break;
                                     case (XMLTextPC):
                                         module.pc = (bool)importProjectCode ? dataType.InnerText : XMLTextNoData;
