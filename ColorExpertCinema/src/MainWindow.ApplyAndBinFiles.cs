@@ -57,7 +57,7 @@ namespace ColorExpertCinema
 
             if (mod.edgeTop >= 0 && mod.edgeBottom >= 0 && mod.edgeLeft >= 0 && mod.edgeRight >= 0)
             {
-              _edgeCorrectionBypass.ImportWriteModuleCorrection(cab.cabinetId, mod.moduleId, mod.edgeTop, mod.edgeBottom,
+              _edgeCorrection.ImportWriteModuleCorrection(cab.cabinetId, mod.moduleId, mod.edgeTop, mod.edgeBottom,
                                                                                              mod.edgeLeft, mod.edgeRight);
             }
 
@@ -512,7 +512,7 @@ namespace ColorExpertCinema
                   int edgeBottom =  mod.edgeBottom;
                   int edgeLeft = mod.edgeLeft;
                   int edgeRight =  mod.edgeRight;
-                  _edgeCorrectionBypass.ResetModuleCorrection(cab.cabinetId, mod.moduleId, edgeTop, edgeBottom, edgeLeft, edgeRight);
+                  _edgeCorrection.ResetModuleCorrection(cab.cabinetId, mod.moduleId, edgeTop, edgeBottom, edgeLeft, edgeRight);
                 }
               }
             }
@@ -526,7 +526,7 @@ namespace ColorExpertCinema
           int progress = 0;
           BackgroundWorker worker = (sender as BackgroundWorker);
           // The second argument is true only when the resolution allows more than 96 cabinets.
-          _edgeCorrectionBypass.ResetCabinet(1, (maxCabinets > 96) ? true : false, false, singleEdgeCabinetID);
+          _edgeCorrection.ResetCabinet(1, (maxCabinets > 96) ? true : false, false, singleEdgeCabinetID);
           worker.ReportProgress(++progress);
         }, 1);
 

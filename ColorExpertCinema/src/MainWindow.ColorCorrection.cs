@@ -70,34 +70,34 @@ namespace ColorExpertCinema
                                 // btnColor1, btnColor8 and btnColor9 all show white, differing
                                 // only in the brightness their click handlers preset.
                                 case "btnColor0":
-                                    _edgeCorrectionBypass.ApplyBypass();
+                                    _edgeCorrection.ApplyBypass();
                                     break;
                                 case "btnColor1":
-                                    _edgeCorrectionBypass.ApplyPatternWhite(sdrBrightness.Value);
+                                    _edgeCorrection.ApplyPatternWhite(sdrBrightness.Value);
                                     break;
                                 case "btnColor2":
-                                    _edgeCorrectionBypass.ApplyPatternRed(sdrBrightness.Value);
+                                    _edgeCorrection.ApplyPatternRed(sdrBrightness.Value);
                                     break;
                                 case "btnColor3":
-                                    _edgeCorrectionBypass.ApplyPatternBlue(sdrBrightness.Value);
+                                    _edgeCorrection.ApplyPatternBlue(sdrBrightness.Value);
                                     break;
                                 case "btnColor4":
-                                    _edgeCorrectionBypass.ApplyPatternGreen(sdrBrightness.Value);
+                                    _edgeCorrection.ApplyPatternGreen(sdrBrightness.Value);
                                     break;
                                 case "btnColor5":
-                                    _edgeCorrectionBypass.ApplyPatternCyan(sdrBrightness.Value);
+                                    _edgeCorrection.ApplyPatternCyan(sdrBrightness.Value);
                                     break;
                                 case "btnColor6":
-                                    _edgeCorrectionBypass.ApplyPatternMagenta(sdrBrightness.Value);
+                                    _edgeCorrection.ApplyPatternMagenta(sdrBrightness.Value);
                                     break;
                                 case "btnColor7":
-                                    _edgeCorrectionBypass.ApplyPatternYellow(sdrBrightness.Value);
+                                    _edgeCorrection.ApplyPatternYellow(sdrBrightness.Value);
                                     break;
                                 case "btnColor8":
-                                    _edgeCorrectionBypass.ApplyPatternWhite(sdrBrightness.Value);
+                                    _edgeCorrection.ApplyPatternWhite(sdrBrightness.Value);
                                     break;
                                 case "btnColor9":
-                                    _edgeCorrectionBypass.ApplyPatternWhite(sdrBrightness.Value);
+                                    _edgeCorrection.ApplyPatternWhite(sdrBrightness.Value);
                                     break;
                                 default:
                                     break;
@@ -501,7 +501,7 @@ namespace ColorExpertCinema
             Settings.Default.Save();
             ConnectUSB("Edge");
             bool isEdge2KMode = this.rBtnOptionSingle.IsChecked.Value;
-            _edgeCorrectionBypass.ShowEdge(chkShowEdgeCorrection.IsChecked.Value, isEdge2KMode);
+            _edgeCorrection.ShowEdge(chkShowEdgeCorrection.IsChecked.Value, isEdge2KMode);
             Mouse.OverrideCursor = mouseCursor;
         }
 
@@ -552,66 +552,66 @@ namespace ColorExpertCinema
             BrightnessBypassToggle(true);
             // Init is called for the bypass and first white pattern only; the other patterns reuse
             // the state it set.
-            _edgeCorrectionBypass.Init();
-            _edgeCorrectionBypass.ApplyBypass();
+            _edgeCorrection.Init();
+            _edgeCorrection.ApplyBypass();
         }
         private void btnColor1_Click(object sender, RoutedEventArgs e)
         {
             BrightnessBypassToggle(false);
-            _edgeCorrectionBypass.Init();
+            _edgeCorrection.Init();
             // Setting the slider value raises ValueChanged, which already re-applies the checked
             // pattern, so the explicit call here may send the pattern a second time.
             sdrBrightness.Value = 100;
-            _edgeCorrectionBypass.ApplyPatternWhite(sdrBrightness.Value);
+            _edgeCorrection.ApplyPatternWhite(sdrBrightness.Value);
         }
         private void btnColor2_Click(object sender, RoutedEventArgs e)
         {
             BrightnessBypassToggle(false);
             sdrBrightness.Value = 50;
-            _edgeCorrectionBypass.ApplyPatternRed(sdrBrightness.Value);
+            _edgeCorrection.ApplyPatternRed(sdrBrightness.Value);
         }
         private void btnColor3_Click(object sender, RoutedEventArgs e)
         {
             BrightnessBypassToggle(false);
             sdrBrightness.Value = 50;
-            _edgeCorrectionBypass.ApplyPatternBlue(sdrBrightness.Value);
+            _edgeCorrection.ApplyPatternBlue(sdrBrightness.Value);
         }
         private void btnColor4_Click(object sender, RoutedEventArgs e)
         {
             BrightnessBypassToggle(false);
             sdrBrightness.Value = 50;
-            _edgeCorrectionBypass.ApplyPatternGreen(sdrBrightness.Value);
+            _edgeCorrection.ApplyPatternGreen(sdrBrightness.Value);
         }
         private void btnColor5_Click(object sender, RoutedEventArgs e)
         {
             BrightnessBypassToggle(false);
             sdrBrightness.Value = 50;
-            _edgeCorrectionBypass.ApplyPatternCyan(sdrBrightness.Value);
+            _edgeCorrection.ApplyPatternCyan(sdrBrightness.Value);
         }
         private void btnColor6_Click(object sender, RoutedEventArgs e)
         {
             BrightnessBypassToggle(false);
             sdrBrightness.Value = 50;
-            _edgeCorrectionBypass.ApplyPatternMagenta(sdrBrightness.Value);
+            _edgeCorrection.ApplyPatternMagenta(sdrBrightness.Value);
         }
         private void btnColor7_Click(object sender, RoutedEventArgs e)
         {
             BrightnessBypassToggle(false);
             sdrBrightness.Value = 50;
-            _edgeCorrectionBypass.ApplyPatternYellow(sdrBrightness.Value);
+            _edgeCorrection.ApplyPatternYellow(sdrBrightness.Value);
         }
         private void btnColor8_Click(object sender, RoutedEventArgs e)
         {
             BrightnessBypassToggle(false);
             sdrBrightness.Value = 50;
-            _edgeCorrectionBypass.ApplyPatternWhite(sdrBrightness.Value);
+            _edgeCorrection.ApplyPatternWhite(sdrBrightness.Value);
         }
         private void btnColor9_Click(object sender, RoutedEventArgs e)
         {
             BrightnessBypassToggle(false);
             // Pattern 9 is white at brightness 0.
             sdrBrightness.Value = 0;
-            _edgeCorrectionBypass.ApplyPatternWhite(sdrBrightness.Value);
+            _edgeCorrection.ApplyPatternWhite(sdrBrightness.Value);
 
         }
 

@@ -232,7 +232,7 @@ namespace ColorExpertCinema
                                                 (leftValue != 0 && leftValue != -1) ||
                                                 (rightValue != 0 && rightValue != -1)))
                                             {
-                                                _edgeCorrectionBypass.WriteModuleCorrection(
+                                                _edgeCorrection.WriteModuleCorrection(
                                                     currentCabinet.cabinetId,
                                                     currentModule.moduleId,
                                                     topValue,
@@ -276,7 +276,7 @@ namespace ColorExpertCinema
                             {
                                 if (singleEdgeCabinetID >= 0)
                                 {
-                                    _edgeCorrectionBypass.WriteCabinetCorrection(singleEdgeCabinetID,
+                                    _edgeCorrection.WriteCabinetCorrection(singleEdgeCabinetID,
                                         topEdgeValue,
                                         bottomEdgeValue,
                                         leftEdgeValue,
@@ -345,7 +345,7 @@ namespace ColorExpertCinema
                 // Values of 0 or below are not previewed. The preview is also skipped while a drag
                 // is in progress.
                 if (newValue > 0 && !isDragging)
-                    _edgeCorrectionBypass.PreviewBottom(isSingleMode, newValue, 0, 0);
+                    _edgeCorrection.PreviewBottom(isSingleMode, newValue, 0, 0);
 
                 if (btnColorCorrectionApply != null && singleEdgeCabinetID >= 0)
                     ToggleApplyButton(true);
@@ -368,7 +368,7 @@ namespace ColorExpertCinema
                 int newValue = iudEdgeLeft.Value.Value;
 
                 if (newValue > 0 && !isDragging)
-                    _edgeCorrectionBypass.PreviewLeft(isSingleMode, newValue, 0, 0);
+                    _edgeCorrection.PreviewLeft(isSingleMode, newValue, 0, 0);
 
                 if (btnColorCorrectionApply != null && singleEdgeCabinetID >= 0)
                     ToggleApplyButton(true);
@@ -391,7 +391,7 @@ namespace ColorExpertCinema
                 int newValue = iudEdgeRight.Value.Value;
 
                 if (newValue > 0 && !isDragging)
-                    _edgeCorrectionBypass.PreviewRight(isSingleMode, newValue, 0, 0);
+                    _edgeCorrection.PreviewRight(isSingleMode, newValue, 0, 0);
 
                 if (btnColorCorrectionApply != null && singleEdgeCabinetID >= 0)
                     ToggleApplyButton(true);
@@ -414,7 +414,7 @@ namespace ColorExpertCinema
                 int newValue = iudEdgeTop.Value.Value;
 
                 if (newValue > 0 && !isDragging)
-                    _edgeCorrectionBypass.PreviewTop(isSingleMode, newValue, 0, 0);
+                    _edgeCorrection.PreviewTop(isSingleMode, newValue, 0, 0);
 
                 if (btnColorCorrectionApply != null && singleEdgeCabinetID >= 0)
                     ToggleApplyButton(true);
@@ -538,7 +538,7 @@ namespace ColorExpertCinema
             if (multiControls != null)
             {
                 multiControls.Visibility = Visibility.Visible;
-                _edgeCorrectionBypass.ShowEdge(chkShowEdgeCorrection.IsChecked.Value, false);
+                _edgeCorrection.ShowEdge(chkShowEdgeCorrection.IsChecked.Value, false);
             }
             resolutionChanged();
 
@@ -552,7 +552,7 @@ namespace ColorExpertCinema
             if (singleControls != null)
             {
                 singleControls.Visibility = Visibility.Visible;
-                _edgeCorrectionBypass.ShowEdge(chkShowEdgeCorrection.IsChecked.Value, true);
+                _edgeCorrection.ShowEdge(chkShowEdgeCorrection.IsChecked.Value, true);
             }
             if (multiControls != null)
             {

@@ -460,8 +460,8 @@ namespace ColorExpertCinema
                     try
                     {
                         // The field is replaced on every call, so the latest Edge connection wins.
-                        _edgeCorrectionBypass = new EdgeCorrectionModel();
-                        if (!_edgeCorrectionBypass.Init())
+                        _edgeCorrection = new EdgeCorrectionModel();
+                        if (!_edgeCorrection.Init())
                             MessagePopup.Show(this, EdgeConnectionFailed);
                     }
                     catch

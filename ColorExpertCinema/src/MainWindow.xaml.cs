@@ -20,7 +20,7 @@ namespace ColorExpertCinema
     public partial class MainWindow : System.Windows.Window
     {
         bool _askExit = false;
-        EdgeCorrectionModel _edgeCorrectionBypass = new EdgeCorrectionModel();
+        EdgeCorrectionModel _edgeCorrection = new EdgeCorrectionModel();
         public const int ProjectCode2K = 39;
         public const int ProjectCode4K = 95;
         public const int ProjectCode4KXL = 287;
