@@ -225,9 +225,7 @@ namespace ColorExpertCinema
     {
       // One handler serves both buttons. The Select button checks every module toggle and any
       // other sender unchecks them.
-      bool selection = (((sender as Button).Name == btnColorCorrectionSelect.Name) ? true : false);
-
-      int totalCabinets = existingCabinetGrid(exampleGrid);
+      bool selection = (sender as Button).Name == btnColorCorrectionSelect.Name;
 
       // Only ToggleButtons nested as Grid > Grid > Canvas under exampleGrid are reached. Toggles
       // placed at any other depth are left unchanged.
@@ -305,7 +303,6 @@ namespace ColorExpertCinema
       string selectedColorR = ClrPcker_Background.SelectedColor.Value.R.ToString();
       string selectedColorG = ClrPcker_Background.SelectedColor.Value.G.ToString();
       string selectedColorB = ClrPcker_Background.SelectedColor.Value.B.ToString();
-      string hexColor = "#" + selectedColorR + selectedColorG + selectedColorB;
 
       // Colour bytes 0..255 are halved into the gain range 0..127. For example, R=200 gives a gain
       // of 100, and 255 gives 127, the same value the reset uses.
@@ -526,7 +523,7 @@ namespace ColorExpertCinema
           int progress = 0;
           BackgroundWorker worker = (sender as BackgroundWorker);
           // The second argument is true only when the resolution allows more than 96 cabinets.
-          _edgeCorrection.ResetCabinet(1, (maxCabinets > 96) ? true : false, false, singleEdgeCabinetID);
+          _edgeCorrection.ResetCabinet(1, maxCabinets > 96, false, singleEdgeCabinetID);
           worker.ReportProgress(++progress);
         }, 1);
 

@@ -613,10 +613,6 @@ namespace ColorExpertCinema
             int lastModuleLeft = ((List<int>)lastModule.Tag)[1];
             int lastModuleRight = ((List<int>)lastModule.Tag)[2];
             List<int> lastCabinetDims = lastCabinet.Tag as List<int>;
-            // These re-read Tag entries 0 and 1 under other names, and they are not used further
-            // below.
-            int hoveredModuleId = ((List<int>)hoveredModule.Tag)[0];
-            int hoveredRow = ((List<int>)hoveredModule.Tag)[1];
 
             edgeCorrectionDebugLBL.Visibility = DeviceMonitor.isDebug ? Visibility.Visible : Visibility.Hidden;
             
@@ -630,7 +626,6 @@ namespace ColorExpertCinema
                     bool sameModule = hoveredCabinet.Name == firstCabinet.Name && hoveredModuleTop <= firstModuleTop;
                     bool diffModule = hoveredCabinet.Name == lastCabinet.Name && hoveredModuleTop >= lastModuleTop;
 
-                    bool fromFirst = hoveredCabinetDims[0] == originCabinetDims[4] && originalTag == "B";
                     bool lastModuleInSecondPiece = hoveredCabinetDims[0] == lastCabinetDims[4] && lastModuleBorderTag == "B";
                     bool lastModuleInFirstPiece = hoveredCabinetDims[0] == firstCabinetDims[4] && firstModuleBorderTag == "B";
 
@@ -715,7 +710,6 @@ namespace ColorExpertCinema
                     bool sameModule = hoveredCabinet.Name == firstCabinet.Name && hoveredModuleTop <= firstModuleTop;
                     bool diffModule = hoveredCabinet.Name == lastCabinet.Name && hoveredModuleTop >= lastModuleTop;
 
-                    bool fromFirst = hoveredCabinetDims[0] == originCabinetDims[2] && originalTag == "T";
                     bool lastModuleInSecondPiece = hoveredCabinetDims[0] == lastCabinetDims[2] && lastModuleBorderTag == "T";
                     bool lastModuleInFirstPiece = hoveredCabinetDims[0] == firstCabinetDims[2] && firstModuleBorderTag == "T";
 
@@ -796,7 +790,6 @@ namespace ColorExpertCinema
                     bool sameModule = hoveredCabinet.Name == firstCabinet.Name && hoveredModuleLeft <= firstModuleLeft;
                     bool diffModule = hoveredCabinet.Name == lastCabinet.Name && hoveredModuleLeft >= lastModuleLeft;
 
-                    bool fromFirst = hoveredCabinetDims[0] == originCabinetDims[3] && originalTag == "R";
                     bool lastModuleInSecondPiece = hoveredCabinetDims[0] == lastCabinetDims[3] && lastModuleBorderTag == "R";
                     bool lastModuleInFirstPiece = hoveredCabinetDims[0] == firstCabinetDims[3] && firstModuleBorderTag == "R";
 
@@ -872,7 +865,6 @@ namespace ColorExpertCinema
                     bool sameModule = hoveredCabinet.Name == firstCabinet.Name && hoveredModuleLeft <= firstModuleLeft;
                     bool diffModule = hoveredCabinet.Name == lastCabinet.Name && hoveredModuleLeft >= lastModuleLeft;
 
-                    bool fromFirst = hoveredCabinetDims[0] == originCabinetDims[1] && originalTag == "L";
                     bool lastModuleInSecondPiece = hoveredCabinetDims[0] == lastCabinetDims[1] && lastModuleBorderTag == "L";
                     bool lastModuleInFirstPiece = hoveredCabinetDims[0] == firstCabinetDims[1] && firstModuleBorderTag == "L";
 

@@ -42,13 +42,6 @@ namespace ColorExpertCinema
             // applied.
             string dragSide = dragBorder.Tag.ToString();
 
-            Grid draggingBorderParent = (dragBorder.Parent as Grid);
-            Grid draggingBordermostParent = (dragBorder.Parent as Grid);
-            // The dragged border's parent Tag is read as [column, row]. This is a different layout
-            // from the module Tag's [index, column, row].
-            int draggingBorderModuleColumn = (draggingBorderParent.Tag as List<int>)[0];
-            int draggingBorderModuleRow = (draggingBorderParent.Tag as List<int>)[1];
-
             // The first and last selected modules bound the selection. Every branch below extends
             // or shrinks the selection from one of these two ends.
             Grid firstModule = getFirstModule();
@@ -100,8 +93,6 @@ namespace ColorExpertCinema
             // The selectNeighbor control sets the thickness. dragCount reaching thickness + 1
             // marks the point where the drag has covered exactly one step beyond its start.
             int moduleThickness = Convert.ToInt32(selectNeighbor.Value);
-            // Computed here but not read anywhere in this method.
-            bool isIsolatedSelection = hoverDirection != null && previousHover != null && dragCount.Count == moduleThickness + 1 && hoverDirection == previousHover && dragSelection == false;
 
             // switch selection to false if these conditions are met to initiate deselection sequence
             if (deselectionIsLocked) dragSelection = true; else if (selectionIsLocked && dragCount.Count > moduleThickness + 1) dragSelection = false;

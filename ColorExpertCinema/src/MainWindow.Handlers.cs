@@ -274,7 +274,7 @@ namespace ColorExpertCinema
             colorimeter.RemoveModule(iudCabinet.Value.Value, Convert.ToInt32(btn.Content) - 1);
             // Manual input stays available only while at least one target remains in
             // colorimeter.Adjust.
-            btnManualInput.IsEnabled = colorimeter.Adjust.Count > 0 ? true : false;
+            btnManualInput.IsEnabled = colorimeter.Adjust.Count > 0;
         }
 
         private void btnModuleId_Unchecked_Reference(object sender, RoutedEventArgs e)
@@ -324,7 +324,6 @@ namespace ColorExpertCinema
 
         private void chkSelectAllModule_Checked_Adjusting(object sender, RoutedEventArgs e)
         {
-            CheckBox chkbx = sender as CheckBox;
             for (int i = 1; i <= 24; i++)
             {
                 var toggleBtn_ = FindName("btnModuleId" + i.ToString()) as ToggleButton;
@@ -334,7 +333,6 @@ namespace ColorExpertCinema
 
         private void chkSelectAllModule_Unchecked_Adjusting(object sender, RoutedEventArgs e)
         {
-            CheckBox chkbx = sender as CheckBox;
             for (int i = 1; i <= 24; i++)
             {
                 var toggleBtn_ = FindName("btnModuleId" + i.ToString()) as ToggleButton;

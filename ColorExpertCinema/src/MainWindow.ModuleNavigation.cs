@@ -96,7 +96,6 @@ namespace ColorExpertCinema
             {
                 if(newCabRow == prevCabRow)
                 {
-                    int maxColBasedOnModName = resolution == 2 ? maxCols : maxCols * 2;
                     if (newCabCol == prevCabCol - 1)
                     {
                         return "T";
@@ -905,9 +904,6 @@ namespace ColorExpertCinema
 
                         ActualHeight = ActualHeight > canvasHeight ? canvasHeight : ActualHeight;
                         ActualWidth = ActualWidth > canvasWidth ? canvasWidth : ActualWidth;
-
-                        double yPixelWork = canvasHeight / ActualHeight;
-                        double xPixelWork = canvasWidth / ActualWidth;
 
                         double yPixelMirror = mirrorHeight;
                         double xPixelMirror = mirrorWidth;

@@ -10,7 +10,7 @@ namespace ColorExpertCinemaModel
         public void ConnectUSB()
         {            
 
-            bool ret = _cabinetMode.OpenCabinetConnection();
+            _cabinetMode.OpenCabinetConnection();
         }
 
         /// <summary>
@@ -22,9 +22,7 @@ namespace ColorExpertCinemaModel
             byte[] buffer = Encoding.ASCII.GetBytes(filePath + "\0");
             fixed (byte* p = buffer)
             {
-                sbyte* sp = (sbyte*)p;
-
-               _cabinetMode.DemoMode(mode, isPixel25, sp);    
+               _cabinetMode.DemoMode(mode, isPixel25, (sbyte*)p);    
             }
         }
     }

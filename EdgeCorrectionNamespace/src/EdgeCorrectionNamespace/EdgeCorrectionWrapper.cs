@@ -23,9 +23,8 @@ namespace EdgeCorrectionNamespace
                 // later calls receive a null pointer.
                 if (memory != null)
                 {
-                    EdgeCorrectionPort* port = Module1.abj(memory);
+                    mEdgeCorrectionPort = Module1.abj(memory);
                     constructed = true;
-                    mEdgeCorrectionPort = port;
                     return;
                 }
                 constructed = true;
