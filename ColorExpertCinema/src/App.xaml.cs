@@ -24,12 +24,12 @@ namespace ColorExpertCinema
         /// </summary>
         private static DeviceMonitor deviceMonitor = new DeviceMonitor();
 
-        private static Mutex m = null;
+        private static Mutex instanceMutex = null;
 
         protected override void OnExit(ExitEventArgs e)
         {
-            if (m != null)
-                m.Dispose();
+            if (instanceMutex != null)
+                instanceMutex.Dispose();
             base.OnExit(e);
         }
 
@@ -59,7 +59,7 @@ namespace ColorExpertCinema
             {
                 // The mutex is kept in a static field so the name stays held until OnExit disposes
                 // it. createdNew is false when another process already holds it.
-                m = new Mutex(true, "ColorExpertLEDCinema", out createdNew);
+                instanceMutex = new Mutex(true, "ColorExpertLEDCinema", out createdNew);
 
                 if (!createdNew)
                 {
