@@ -38,13 +38,11 @@ namespace ColorExpertCinema
             if (previousModule == null) return null; //return if this is the first module being overwritten, no previous hover direction can be found
             // Module Tag layout: [0] id along the row, [1] position along the column. Cabinet Tag
             // layout: [0] cabinet id, [5] and [6] the cabinet row and column used here.
-            string prevCabName = (previousModule.Parent as Grid).Name;
             int prevCabId = (((previousModule.Parent as Grid).Tag) as List<int>)[0];
             int prevCabRow = (((previousModule.Parent as Grid).Tag) as List<int>)[5];
             int prevCabCol = (((previousModule.Parent as Grid).Tag) as List<int>)[6];
             int prevModuleId = (previousModule.Tag as List<int>)[0];
             int prevModulePos = (previousModule.Tag as List<int>)[1];
-            string newCabName = (actualModule.Parent as Grid).Name;
             int newCabId = (((actualModule.Parent as Grid).Tag) as List<int>)[0];
             int newCabRow = (((actualModule.Parent as Grid).Tag) as List<int>)[5];
             int newCabCol = (((actualModule.Parent as Grid).Tag) as List<int>)[6];
