@@ -583,13 +583,11 @@ namespace ColorExpertCinema
       {
         // A blank stored path falls back to the default file name, which is resolved against the
         // working directory.
-        var path = (string.IsNullOrWhiteSpace(settings25)) ? default25 : settings25;
-        return path;
+        return (string.IsNullOrWhiteSpace(settings25)) ? default25 : settings25;
       }
       else
       {
-        var path = (string.IsNullOrWhiteSpace(settings33)) ? default33 : settings33;
-        return path;
+        return (string.IsNullOrWhiteSpace(settings33)) ? default33 : settings33;
       }
     }
 

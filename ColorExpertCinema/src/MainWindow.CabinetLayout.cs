@@ -396,8 +396,7 @@ namespace ColorExpertCinema
             {
                 if (child.GetType() == typeof(Grid))
                 {
-                    int childIndex = tabGrid.Children.IndexOf(child);
-                    return childIndex;
+                    return tabGrid.Children.IndexOf(child);
                 }
             }
             return -1;

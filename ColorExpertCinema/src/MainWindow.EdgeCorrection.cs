@@ -689,10 +689,9 @@ namespace ColorExpertCinema
         {
             // This loads module 0 into the cache first. The returned cabinet is then found again,
             // and it is never null because LoadModuleColor has just added it if it was missing.
-            Module m = LoadModuleColor(cabinetId, 0);
+            LoadModuleColor(cabinetId, 0);
 
-            Cabinet c = cabinetsOriginalData.Find(cab => cab.cabinetId == cabinetId);
-            return c;
+            return cabinetsOriginalData.Find(cab => cab.cabinetId == cabinetId);
         }
 
         private Module LoadModuleColor(int cabinetId, int moduleId)

@@ -131,8 +131,7 @@ namespace ColorExpertCinema
         /// </summary>
         private int getModuleID(int column, int row, int maxCols)
         {
-            int result = (maxCols * row) + column;
-            return result;
+            return (maxCols * row) + column;
 
         }
 
