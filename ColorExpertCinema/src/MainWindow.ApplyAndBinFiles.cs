@@ -914,7 +914,7 @@ namespace ColorExpertCinema
         }
         if (spinVal >= 24 && spinVal <= 31)
         {
-          iud.Value = (direction == Xceed.Wpf.Toolkit.SpinDirection.Increase) ? 32 : canvasModuleMinPoint;
+          iud.Value = (direction == Xceed.Wpf.Toolkit.SpinDirection.Increase) ? 32 : 23;
         }
 
       }

@@ -671,13 +671,13 @@ namespace ColorExpertCinema
             if (currentIud.Value.Value != colorimeter.ReferenceCabinet)
             {
                 // Cabinets other than the reference count as all-selected only when all 24 modules
-                // are checked. The reference cabinet uses canvasModuleMinPoint as its threshold
-                // instead.
+                // are checked. On the reference cabinet the reference module can't be checked, so
+                // 23 are enough.
                 chkSelectAllModule.IsChecked = (count >= 24);
             }
             else
             {
-                chkSelectAllModule.IsChecked = (count >= canvasModuleMinPoint);
+                chkSelectAllModule.IsChecked = (count >= 23);
             }
 
             chkSelectAllModule.Unchecked += new RoutedEventHandler(chkSelectAllModule_Unchecked_Adjusting);
