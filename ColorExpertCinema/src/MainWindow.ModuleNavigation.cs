@@ -34,7 +34,6 @@ namespace ColorExpertCinema
         /// </summary>
         private string getHoverDirection(Grid actualModule)
         {
-            int resolution = getResolution();
             if (previousModule == null) return null; //return if this is the first module being overwritten, no previous hover direction can be found
             // Module Tag layout: [0] id along the row, [1] position along the column. Cabinet Tag
             // layout: [0] cabinet id, [5] and [6] the cabinet row and column used here.
@@ -48,19 +47,6 @@ namespace ColorExpertCinema
             int newCabCol = (((actualModule.Parent as Grid).Tag) as List<int>)[6];
             int newModuleId = (actualModule.Tag as List<int>)[0];
             int newModulePos = (actualModule.Tag as List<int>)[1];
-            int maxCols = 0;
-            switch (resolution)
-            {
-                case 24:
-                    maxCols = 8;
-                    break;
-                case 48:
-                    maxCols = 8;
-                    break;
-                case 88:
-                    maxCols = columns8K;
-                    break;
-            }
             // Inside one cabinet, the same id with position minus 1 counts as "T" and plus 1 as
             // "B". The same position with id minus 1 counts as "L" and plus 1 as "R".
             if(newCabId == prevCabId)
